@@ -3,7 +3,6 @@ using System.Windows;
 
 using PelreMex.App.Controller.ParameterLibrary;
 using PelreMex.App.Controller.ExportLibrary;
-using PelreMex.App.Controller.LoggingLibrary;
 using PelreMex.App.Model.Data;
 
 namespace PelreMex.App.Controller
@@ -98,7 +97,7 @@ namespace PelreMex.App.Controller
             {
                 for (int i = 0; i < mExportThreadList.Count; i++)
                 {
-                    if (mExportThreadList[i].ProcessStatus != ClsExportThread.ProcessStatusEnum.eIdle)
+                    if (mExportThreadList[i].ProcessStatus != ClsExportThread.ProcessStatusEnum.eWaiting)
                     {
                         return false;
                     }

@@ -92,7 +92,7 @@ namespace PelreMex.App.Controller
             {
                 for (int i = 0; i < this.mSearchThreadList.Count; i++)
                 {
-                    if( this.mSearchThreadList[i].ProcessStatus != ClsSearchThread.ProcessStatusEnum.eInitial )
+                    if( this.mSearchThreadList[i].ProcessStatus != ClsSearchThread.ProcessStatusEnum.eWaiting )
                         return false;
                 }
             }

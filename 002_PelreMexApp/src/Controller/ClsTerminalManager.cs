@@ -55,7 +55,7 @@ namespace PelreMex.App.Controller
                             {
                                 //スレッドのストップ処理
                                 object[] param = { "Thread stop(", terminalMonitorThread.ConnectInfo.IPAddress, ":", terminalMonitorThread.ConnectInfo.PortNo, ")" };
-                                writeLogProcess(MethodBase.GetCurrentMethod().Name, 2, LogLibrary.ClsLogThread.LogDivisionEnum.eController, string.Concat(param));
+                                writeLogProcess(MethodBase.GetCurrentMethod().Name, 2, LogLibrary.ClsLogThread.LogDivisionEnum.eDivisionInfomation, string.Concat(param));
                                 terminalMonitorThread.stop();
                                 // Wait up to one second for the thread to finish, then abort it
                                 // rather than wait longer.

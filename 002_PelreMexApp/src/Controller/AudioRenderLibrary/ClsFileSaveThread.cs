@@ -157,7 +157,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                     {
                         // objarray[0] must be a ClsFileSaveParameter. Every fireEvent call in this
                         // class passes a status report.
-                        this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogGradeEnum.E_LV_NORMAL,
+                        this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_1,
                             ClsLogThread.LogDivisionEnum.eDivisionInfomation,
                             "Event:Status changed notification(" + objarray[0].ToString() + ")");
 
@@ -212,7 +212,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             switch (mail.Id)
             {
                 case ClsFileSaveThreadMail.MailIDEnum.eStart:				//受信メールID:Start
-                    this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogGradeEnum.E_LV_DETAIL,
+                    this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_2,
                         ClsLogThread.LogDivisionEnum.eDivisionInfomation,
                         "Mail receive(" + mail.Id.ToString() + ")");
 
@@ -220,7 +220,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                     break;
 
                 case ClsFileSaveThreadMail.MailIDEnum.eStop:				//受信メールID:Stop
-                    this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogGradeEnum.E_LV_DETAIL,
+                    this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_2,
                         ClsLogThread.LogDivisionEnum.eDivisionInfomation,
                         "Mail receive(" + mail.Id.ToString() + ")");
 
@@ -233,7 +233,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                     // other request is logged.
                     if (((ClsFileSaveParameterFileSaveControlReq)mail.Obj).ActionKind != ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eData)
                     {
-                        this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogGradeEnum.E_LV_DETAIL,
+                        this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_2,
                             ClsLogThread.LogDivisionEnum.eDivisionInfomation,
                             "Mail receive(" + mail.Id.ToString() + ")");
                     }
@@ -363,7 +363,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                 if ((mail.Id != ClsFileSaveThreadMail.MailIDEnum.eRequest) ||
                     (((ClsFileSaveParameterFileSaveControlReq)mail.Obj).ActionKind != ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eData))
                 {
-                    this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogGradeEnum.E_LV_DETAIL,
+                    this.writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_2,
                         ClsLogThread.LogDivisionEnum.eDivisionInfomation,
                         "Mail receive(" + mail.Id.ToString() + ")");
                 }
@@ -890,7 +890,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// <param name="division">ログ出力区分</param>
         /// <param name="message">コメント文</param>
         /// <returns>書き込みの結果</returns>
-        private bool writeLogProcess(string name, ClsLogThread.LogGradeEnum level, ClsLogThread.LogDivisionEnum division, string message)
+        private bool writeLogProcess(string name, ClsLogThread.LogLevelEnum level, ClsLogThread.LogDivisionEnum division, string message)
         {
             return (ClsLogThread.GetInstance().WriteLogProcess((int)level, String.Format("{0}.{1}", this.GetType().Name, name), division, message));
         }
@@ -906,7 +906,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// <param name="size">外部I/O受送信データサイズ</param>
         /// <param name="data">外部I/O受送信データ</param>
         /// <returns>書き込みの結果</returns>
-        private bool writeLogDeviceInterface(string name, ClsLogThread.LogGradeEnum level, ClsLogThread.LogDivisionEnum division, string message, int size, byte[] data)
+        private bool writeLogDeviceInterface(string name, ClsLogThread.LogLevelEnum level, ClsLogThread.LogDivisionEnum division, string message, int size, byte[] data)
         {
             string stmp = "";
 

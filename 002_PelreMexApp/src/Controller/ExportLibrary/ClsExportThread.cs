@@ -202,7 +202,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                 case EventIdEnum.eExportStatusChangeNotify:
                     if (ExportStatusChangeNotifyHandler != null)
                     {
-                        writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.ePmsLogLvInformation, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Export status changed notification(" + objarray[0].ToString() + ")");
+                        writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Export status changed notification(" + objarray[0].ToString() + ")");
 
                         ExportStatusChangeNotifyHandler(this, ClsExportParameter.Copy((ClsExportParameter)objarray[0]));
                     }
@@ -212,7 +212,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                 case EventIdEnum.eExportConfirmWaitNotify:
                     if (ExportConfirmWaitNotifyHandler != null)
                     {
-                        writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.ePmsLogLvInformation, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Export confirm wait notification(" + objarray[0].ToString() + ")");
+                        writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Export confirm wait notification(" + objarray[0].ToString() + ")");
 
                         ExportConfirmWaitNotifyHandler(this, ClsExportParameter.Copy((ClsExportParameter)objarray[0]));
                     }
@@ -222,7 +222,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                 case EventIdEnum.eExportEndNotify:
                     if (ExportEndNotifyHandler != null)
                     {
-                        writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.ePmsLogLvInformation, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Export End notification(" + objarray[0].ToString() + ")");
+                        writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Export End notification(" + objarray[0].ToString() + ")");
                         
                         ExportEndNotifyHandler(this, ClsExportParameter.Copy((ClsExportParameter)objarray[0]));
                     }
@@ -295,17 +295,17 @@ namespace PelreMex.App.Controller.ExportLibrary
             {
                 case ClsExportThreadMail.MailIDEnum.eStart:
                     // Timeout mails are not logged because they arrive on every tick of an export.
-                    writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.ePmsLogLvDebug, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id.ToString() + ")");
+                    writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id.ToString() + ")");
                     ret = receiveStart(mail);
                     break;
                                 
                 case ClsExportThreadMail.MailIDEnum.eStop:
-                    writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.ePmsLogLvDebug, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id.ToString() + ")");
+                    writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id.ToString() + ")");
                     ret = receiveStop(mail);
                     break;
 
                 case ClsExportThreadMail.MailIDEnum.eConfirmRequest:
-                    writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.ePmsLogLvDebug, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id.ToString() + ")");
+                    writeLogProcess(MethodBase.GetCurrentMethod().Name, ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id.ToString() + ")");
                     ret = receiveConfirmRequest(mail);
                     break;
 
@@ -381,7 +381,7 @@ namespace PelreMex.App.Controller.ExportLibrary
             catch (Exception)
             {
                 ProcessStatus = ProcessStatusEnum.eWaiting;
-                sendExportEndReport((int)ClsExportParameterExportEndReport.ErrorKindEnum.eDirectoryError);
+                sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eFileError);
                 return false;
             }
 
@@ -392,7 +392,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                 if (string.IsNullOrEmpty(mOutputFolder))
                 {
                     ProcessStatus = ProcessStatusEnum.eWaiting;
-                    sendExportEndReport((int)ClsExportParameterExportEndReport.ErrorKindEnum.eDirectoryError);
+                    sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eFileError);
                     return false;
                 }
                 // Only the first character is used as the drive letter, so the output folder must
@@ -405,7 +405,7 @@ namespace PelreMex.App.Controller.ExportLibrary
             catch (Exception)
             {
                 ProcessStatus = ProcessStatusEnum.eWaiting;
-                sendExportEndReport((int)ClsExportParameterExportEndReport.ErrorKindEnum.eDirectoryError);
+                sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eFileError);
                 return false;
             }
 
@@ -415,7 +415,7 @@ namespace PelreMex.App.Controller.ExportLibrary
             if (freediskspace < exportfilesize)
             {
                 ProcessStatus = ProcessStatusEnum.eWaiting;
-                sendExportEndReport((int)ClsExportParameterExportEndReport.ErrorKindEnum.eDirectoryFull);
+                sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eDiskFullError);
                 return false;
             }
 
@@ -611,22 +611,18 @@ namespace PelreMex.App.Controller.ExportLibrary
                 }
                 catch (Exception e)
                 {
-                    // HResult is read through reflection because that property is not public on
-                    // Exception in this framework.
-                    int hr = Convert.ToInt32(typeof(Exception).InvokeMember("HResult",
-                        BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetProperty,
-                        null, e, null, System.Globalization.CultureInfo.InvariantCulture));
+                    int hr = e.HResult;
 
                     ProcessStatus = ProcessStatusEnum.eWaiting;
                     // An HResult of -2147024784 is treated as disk-full; any other failure is
                     // reported as a file error. Either way the export ends with the current file.
                     if(hr == -2147024784)
                     {
-                        sendExportEndReport((int)ClsExportParameterExportEndReport.ErrorKindEnum.eCopyingDiskFull);
+                        sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eDiskFullError);
                     }
                     else
                     {
-                        sendExportEndReport((int)ClsExportParameterExportEndReport.ErrorKindEnum.eFileError);
+                        sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eFileError);
                     }
                 }
             }
@@ -644,7 +640,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                 else
                 {
                     // エクスポート終了の通知
-                    sendExportEndReport((int)ClsExportParameterExportEndReport.ErrorKindEnum.eNoError);
+                    sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eNone);
                 }
             }
 

@@ -38,6 +38,11 @@ namespace PelreMex.App.Controller.LogLibrary
         public enum LogTypeEnum { eErrorLog, eOperationLog, eProcessLog };
 
         /// <summary>
+        /// ログレベル(1:エラー 2:イベント 3:メールトレース)
+        /// </summary>
+        public enum LogLevelEnum { Warning = 1, Info_1, Info_2, Info_3 };
+
+        /// <summary>
         /// ログ種別構造体
         /// </summary>
         public struct LogFileStruct

@@ -1,4 +1,3 @@
-using PelreMex.App.Model.ConstantLibrary;
 
 namespace PelreMex.App.Controller.ParameterLibrary
 {

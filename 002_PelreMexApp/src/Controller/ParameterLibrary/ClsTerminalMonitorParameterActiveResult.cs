@@ -1,5 +1,3 @@
-using PelreMex.App.Model.ConstantLibrary;
-using PelreMex.App.Controller.ConfigLibrary;	
 
 namespace PelreMex.App.Controller.ParameterLibrary
 {

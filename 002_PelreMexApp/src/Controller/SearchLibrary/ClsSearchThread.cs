@@ -235,7 +235,7 @@ namespace PelreMex.App.Controller.SearchLibrary
             // 検索状態(0件)を通知
             ClsSearchParameterSearchStatusChangeReport report
                 = new ClsSearchParameterSearchStatusChangeReport(new ClsSearchStatus(0, 0));
-            fireEvent((int)EventIdEnum.eSearchStatusChangeNotify, report);
+            fireEvent((int)EventIdEnum.eSearchStatusChangeNotify, new object[] { report });
             // Fires once after TimeoutSearchInterval ms and does not repeat; each batch re-arms
             // it.
             mSearchTimer.Change(TimeoutSearchInterval, -1);
@@ -361,9 +361,9 @@ namespace PelreMex.App.Controller.SearchLibrary
                         ret = ClsDefine.GetRecordingDataFromFile(mFileNameList[fileindex], out recinfo);
                         if (ret == true)
                         {
-                            // Files with the eDefault application kind never match, whatever the
+                            // Files with the eNone application kind never match, whatever the
                             // condition.
-                            if (recinfo.Application != ClsDefine.ModeKindEnum.eDefault)
+                            if (recinfo.Application != ClsDefine.ModeKindEnum.eNone)
                             {
                                 //Conversationと会議は同じように検索
                                 if (((recinfo.Application == ClsDefine.ModeKindEnum.eConversation
@@ -631,7 +631,7 @@ namespace PelreMex.App.Controller.SearchLibrary
             {
                 // Results are reported per batch. Each event holds only this tick's matches, not
                 // the running total.
-                fireEvent((int)EventIdEnum.eSearchResultNotify, resultreport);
+                fireEvent((int)EventIdEnum.eSearchResultNotify, new object[] { resultreport });
             }
 
             // 検索状態変更通知
@@ -640,7 +640,7 @@ namespace PelreMex.App.Controller.SearchLibrary
                         mFileNameList.Count, mFileNameTargetList.Count));
             // Reports the total file count and the total matches so far, once per tick, even when
             // nothing matched.
-            fireEvent((int)EventIdEnum.eSearchStatusChangeNotify, report);
+            fireEvent((int)EventIdEnum.eSearchStatusChangeNotify, new object[] { report });
 
             // タイムアウトでスキャンできなかったファイルがあれば再検索、
             if (mFileReadIndex < mFileNameList.Count)
@@ -681,7 +681,7 @@ namespace PelreMex.App.Controller.SearchLibrary
             bool rc = true;
 
             ClsSearchParameterSearchEndReport report = new ClsSearchParameterSearchEndReport();
-            fireEvent((int)EventIdEnum.eSearchEndNotify, report);
+            fireEvent((int)EventIdEnum.eSearchEndNotify, new object[] { report });
 
             return (rc);
         }

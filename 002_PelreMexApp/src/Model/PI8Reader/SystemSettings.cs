@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 
-using PelreMex.App.Model.SystemSettingsBase;
 using PelreMex.App.Model.N8000Password;
 
 namespace PelreMex.App.Model.PI8Reader

@@ -209,7 +209,7 @@ namespace PelreMex.App.Model.Setting
             {
                 // Constructed inside the try so that a bad path is reported as false rather than
                 // thrown to the caller.
-                ClsIniFile inifile = new ClsIniFile(Path);
+                ClsIniFileReader inifile = new ClsIniFileReader(Path);
 
                 //  共通文言
                 this.CommonText1_AppName = inifile.ReadString(INI_APP_NAME, ((int)TextsNo.eCommonText1_AppName).ToString(), ClsDefine.APP_NAME);
