@@ -44,11 +44,11 @@ namespace PelreMex
         {
             if (sender.Equals(mTimerReportTimer))
             {
-                SendEvent(this, new ClsProcessParameterTimerReport(ClsProcessParameterTimerReport.EventKindEnum.STORAGE_SPACE_CHECK, null));
+                SendEvent(this, new ClsProcessParameterTimerReport(ClsProcessParameterTimerReport.EventKindEnum.eStorageSpace, null));
             }
             else
             {
-                SendEvent(this, new ClsProcessParameterTimerReport(ClsProcessParameterTimerReport.EventKindEnum.RETRY_REQUEST, sender));
+                SendEvent(this, new ClsProcessParameterTimerReport(ClsProcessParameterTimerReport.EventKindEnum.eRetryRequest, sender));
             }
         }
 
@@ -61,21 +61,21 @@ namespace PelreMex
         {
             switch (e.Parameter)
             {
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REMOTE_START_REQ:
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REMOTE_START_RESULT:
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_REQ_RESULT:
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_END_REQ:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRemoteStartReq:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRemoteStartResult:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecReqResult:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecEndReq:
                     notifyEvent(new ClsProcessParameterStatusChangeReport(e));
                     break;
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_START_REQ:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecStartReq:
                     notifyEvent(new ClsProcessParameterRecStartReq(e));
                     break;
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_START_ACK:
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_END_ACK:
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REMOTE_END_REQ:
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REMOTE_END_ACK:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecStartAckResult:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecEndResult:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRemoteEndReq:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRemoteEndResult:
                     break;
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_STOP_REQ:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecStopReq:
                     notifyEvent(new ClsProcessParameterRecEndReq(e));
                     break;
             }
@@ -137,61 +137,61 @@ namespace PelreMex
 
             switch (parameter.Parameter)
             {
-                case ClsProcessParameter.ParameterKindEnum.CHANGE_STATES_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eStatusChangeReport:
                     result = processStatusChangeReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.RECORDING_START_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eRecStartReq:
                     result = processRecStartReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.RECEIVING_FILE_SAVE_START_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eRecFileSaveStartReq:
                     result = processRecFileSaveStartReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.RECORDING_END_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eRecEndReq:
                     result = processRecEndReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.SYSTEM_MODIFICATION_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eSystemUpdateReq:
                     result = processSystemUpdateReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.RECEIVING_ERROR_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eRecDataRecvErrReport:
                     result = processRecDataRecvErrReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.FILE_OUTPUT_ERROR_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eFileOutputErrReport:
                     result = processFileOutputErrReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.SEARCH_START_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eSearchStartReq:
                     result = processSearchStartReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.SEARCH_STOP_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eSearchStopReq:
                     result = processSearchStopReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.SEARCH_STATE_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eSearchStatusChangeReport:
                     result = processSearchStatusChangeReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.SEARCH_RESULT_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eSearchResultReport:
                     result = processSearchResultReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.SEARCH_COMPLETION_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eSearchEndReport:
                     result = processSearchEndReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.EXPORT_START_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eExportStartReq:
                     result = processExportStartReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.EXPORT_STOP_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eExportStopReq:
                     result = processExportStopReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.EXPORT_CONFIRMATION_WAIT_REQ:
+                case ClsProcessParameter.ParameterKindEnum.eExportConfirmWaitReq:
                     result = processExportConfirmWaitReq(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.EXPORT_STATE_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eExportStatusChangeReport:
                     result = processExportStatusChangeReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.EXPORT_CONFIRMATION_WAIT_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eExportConfirmWaitReport:
                     result = processExportConfirmWaitReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.EXPORT_COMPLETION_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eExportEndReport:
                     result = processExportEndReport(parameter);
                     break;
-                case ClsProcessParameter.ParameterKindEnum.TIMER_REPORT:
+                case ClsProcessParameter.ParameterKindEnum.eTimerReport:
                     result = processTimerReport(parameter);
                     break;
 
@@ -220,13 +220,13 @@ namespace PelreMex
             ClsProcessParameterStatusChangeReport param = (ClsProcessParameterStatusChangeReport)parameter;
             switch (param.TerminalMonitorParameter.Parameter)
             {
-                case ClsTerminalMonitorParameter.ParameterKindEnum.CONNECT_CHANGE_NOTIFY:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eConnectStatus:
                     {
                         ClsTerminalMonitorParameterConnectStatus connect = (ClsTerminalMonitorParameterConnectStatus)param.TerminalMonitorParameter;
                         // On disconnect, every enabled line of that equipment drops to
-                        // NotConnected. Lines that were recording are stopped locally first, and
+                        // None. Lines that were recording are stopped locally first, and
                         // their retry is cleared because the far end can no longer answer.
-                        if (connect.ConnectStatus == ClsDefine.ConnectStatusEnum.Unconnected)
+                        if (connect.ConnectStatus == ClsDefine.ConnectStatusEnum.eDisconnect)
                         {
                             for (int iEquipment = 0; iEquipment < Program.SystemSettingData.system.equipmentList.Count; iEquipment++)
                             {
@@ -245,14 +245,14 @@ namespace PelreMex
                                         Program.RecordingManager.stop(string.Format("{0}:{1}", Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id));
                                         ClearRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
                                     }
-                                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.NotConnected;
+                                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.None;
                                     result = true;
                                 }
                             }
                         }
                     }
                     break;
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REMOTE_START_REQ:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRemoteStartResult:
                     {
                         ClsTerminalMonitorParameterRemoteStartResult remote = (ClsTerminalMonitorParameterRemoteStartResult)param.TerminalMonitorParameter;
                         for (int iEquipment = 0; iEquipment < Program.SystemSettingData.system.equipmentList.Count; iEquipment++)
@@ -267,26 +267,26 @@ namespace PelreMex
                                 {
                                     continue;
                                 }
-                                // OK releases an interlock and asks the equipment to start
-                                // recording on every enabled line. NG and no answer both put the
-                                // lines into InterlockStop.
+                                // OK releases a refusal or a timeout and asks the equipment to start
+                                // recording on every enabled line. NG puts the lines into Denied and
+                                // no answer into RequestTimeout.
                                 switch (remote.Result)
                                 {
-                                    case TerminalMonitorResultEnum.OK:
-                                        if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.InterlockStop)
+                                    case TerminalMonitorResultEnum.eOK:
+                                        if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.Denied || Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.RequestTimeout)
                                         {
-                                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.StandBy;
+                                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Ready;
                                         }
                                         //リモート開始要求応答受信（OK）を受けて、録音開始要求M/Mフレーム送信
                                         Program.TerminalManager.sendRequest(new ClsTerminalMonitorParameterRecReq(Program.SystemSettingData.system.equipmentList[iEquipment].id, string.Format("{0}:{1}", Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id), Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].enableRecordingPaging));
                                         result = true;
                                         break;
-                                    case TerminalMonitorResultEnum.NG:
-                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.InterlockStop;
+                                    case TerminalMonitorResultEnum.eNG:
+                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Denied;
                                         result = true;
                                         break;
-                                    case TerminalMonitorResultEnum.UNANSWERED:
-                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.InterlockStop;
+                                    case TerminalMonitorResultEnum.eNG_Timeout:
+                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.RequestTimeout;
                                         result = true;
                                         break;
                                 }
@@ -294,13 +294,13 @@ namespace PelreMex
                         }
                     }
                     break;
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_REQ_RESULT:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecReqResult:
                     {
                         ClsTerminalMonitorParameterRecReqResult recReqResult = (ClsTerminalMonitorParameterRecReqResult)param.TerminalMonitorParameter;
                         bool bStation = false;
-                        // If there is no answer, status stays NotConnected and reqEnd stays false,
-                        // so the line is marked NotConnected and no stop is sent.
-                        Status status = Status.NotConnected;
+                        // If there is no answer, status stays None and reqEnd stays false,
+                        // so the line is marked None and no stop is sent.
+                        Status status = Status.None;
                         bool reqEnd = false;
                         int equipmentNo = 0;
                         int lineNo = 0;
@@ -308,47 +308,48 @@ namespace PelreMex
 
                         switch (recReqResult.Result)
                         {
-                            case TerminalMonitorResultEnum.OK:
-                                switch ((RecReqResultEnum)(recReqResult.Status))
+                            case TerminalMonitorResultEnum.eOK:
+                                switch (recReqResult.Status)
                                 {
-                                    case RecReqResultEnum.OK:
-                                        status = Status.StandBy;
+                                    case ClsTerminalMonitorParameterRecReqResult.Status_Ok:
+                                        status = Status.Ready;
                                         break;
-                                    case RecReqResultEnum.RECORDING:
-                                        // Any result other than a plain OK means the equipment is
-                                        // already busy on that line. A RecEnd is sent and a retry
+                                    case ClsTerminalMonitorParameterRecReqResult.Status_Conflict:
+                                        // Any code other than Status_Ok means the exchange refused
+                                        // the request. A RecEnd is sent and a retry
                                         // is armed, so the recording request is repeated after
-                                        // RETRY_REQUEST_INTERVAL unless the line reaches StandBy
+                                        // RETRY_REQUEST_INTERVAL unless the line reaches Ready
                                         // first.
                                         reqEnd = true;
-                                        status = Status.Standby2;
+                                        status = Status.Conflict;
                                         break;
-                                    case RecReqResultEnum.RECORDING_PAUSE:
+                                    case ClsTerminalMonitorParameterRecReqResult.Status_Over_Request:
                                         reqEnd = true;
-                                        status = Status.Standby2Pause;
+                                        status = Status.OverRequest;
                                         break;
-                                    case RecReqResultEnum.RECORDING_RECV_ERROR:
+                                    case ClsTerminalMonitorParameterRecReqResult.Status_Busy:
                                         reqEnd = true;
-                                        status = Status.Standby2RecvError;
+                                        status = Status.Busy;
                                         break;
-                                    case RecReqResultEnum.RECORDING_FILESAVE_ERROR:
+                                    case ClsTerminalMonitorParameterRecReqResult.Status_Station_Unconnected:
                                         reqEnd = true;
-                                        status = Status.Standby2FileSaveError;
+                                        status = Status.StationUnconnected;
                                         break;
-                                    case RecReqResultEnum.RECORDING_INTERLOCK:
+                                    case ClsTerminalMonitorParameterRecReqResult.Status_Not_Recordable:
                                         reqEnd = true;
-                                        status = Status.Standby2Interlock;
+                                        status = Status.NotRecordable;
                                         break;
+                                    case ClsTerminalMonitorParameterRecReqResult.Status_Protocol_Error:
                                     default:
                                         reqEnd = true;
-                                        status = Status.InterlockError;
+                                        status = Status.ProtocolError;
                                         break;
                                 }
                                 break;
-                            case TerminalMonitorResultEnum.NG:
-                                status = Status.InterlockError;
+                            case TerminalMonitorResultEnum.eNG:
+                                status = Status.Denied;
                                 break;
-                            case TerminalMonitorResultEnum.UNANSWERED:
+                            case TerminalMonitorResultEnum.eNG_Timeout:
                                 break;
                         }
 
@@ -390,7 +391,7 @@ namespace PelreMex
                     }
                     break;
                 //♯4201_20180315_障害管理表No.856の対応_start
-                case ClsTerminalMonitorParameter.ParameterKindEnum.REC_END_REQ:
+                case ClsTerminalMonitorParameter.ParameterKindEnum.eRecEndReq:
                     {
                         //***** 録音停止要求受信 *****//
                         ClsTerminalMonitorParameterRecEndReq recEndReq = (ClsTerminalMonitorParameterRecEndReq)param.TerminalMonitorParameter;
@@ -422,7 +423,7 @@ namespace PelreMex
                                 Program.RecordingManager.stop(recEndReq.StnNo);
                                 SetRetryRequestData(equipmentno, lineno);
 
-                                Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.StandBy;
+                                Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Ready;
                                 result = true;
                             }
                             if (bStation)
@@ -525,7 +526,7 @@ namespace PelreMex
 
         /// <summary>
         /// Turns the capture connection result into the acknowledgement for the equipment.
-        /// Connecting and Connected both count as success and pass along the receive port. Anything
+        /// eConnectWait and eConnecting both count as success and pass along the receive port. Anything
         /// else answers NG with port 0.
         /// </summary>
         private bool processRecFileSaveStartReq(ClsProcessParameter parameter)
@@ -545,7 +546,7 @@ namespace PelreMex
             ClsAudioRenderParameterConnectStatus audioRenderResponse = (ClsAudioRenderParameterConnectStatus)param.AudioRenderParameter;
             int equipmentno = 0;
             int lineno = 0;
-            Status status = Status.NotConnected;
+            Status status = Status.None;
             ClsDefine.GetEquipmentNoLineNo(audioRenderResponse.StnNo, out equipmentno, out lineno);
             for (int iEquipment = 0; iEquipment < Program.SystemSettingData.system.equipmentList.Count; iEquipment++)
             {
@@ -567,17 +568,17 @@ namespace PelreMex
                     ClsTerminalMonitorParameterRecStartAck parameterRecStartAck = null;
                     switch (audioRenderResponse.ConnectStatus)
                     {
-                        case ClsDefine.ConnectStatusEnum.Connecting:
+                        case ClsDefine.ConnectStatusEnum.eConnectWait:
                             parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, "OK", audioRenderResponse.RecvPort);
                             status = Status.Recording;
                             break;
-                        case ClsDefine.ConnectStatusEnum.Connected:
+                        case ClsDefine.ConnectStatusEnum.eConnecting:
                             parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, "OK", audioRenderResponse.RecvPort);
                             status = Status.Recording;
                             break;
                         default:
                             parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, "NG", 0);
-                            status = Status.RecordingFailed;
+                            status = Status.FailingToRecord;
                             break;
                     }
                     Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = status;
@@ -634,7 +635,7 @@ namespace PelreMex
                         break;
                     }
                     Program.RecordingManager.stop(recstopreq.StnNo);
-                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.StandBy;
+                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Ready;
                     bResult = true;
                     break;
                 }
@@ -673,7 +674,7 @@ namespace PelreMex
             ClsProcessParameterSystemUpdateReq param = (ClsProcessParameterSystemUpdateReq)parameter;
             switch (param.EventKind)
             {
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.SAVE_SYSTEM_CHANGE_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.eSaveSystem:
                     {
                         result = Program.SaveSystemFile();
                         if (!result)
@@ -684,7 +685,8 @@ namespace PelreMex
                         }
                     }
                     break;
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.LOAD_SYSTEM_CHANGE_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadSystem:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadSystemMenu:
                     {
                         //システム設定ファイルのロード
                         ClsSystemSettingData systemSettingData;
@@ -722,7 +724,7 @@ namespace PelreMex
                                     {
                                         if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording)
                                         {
-                                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.FileRecordingManagementStop;
+                                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Pausing;
                                         }
                                     }
                                 }
@@ -731,7 +733,7 @@ namespace PelreMex
                         if (!result)
                         {
                             showDialog = true;
-                            if (param.EventKind == ClsProcessParameterSystemUpdateReq.EventKindEnum.LOAD_SYSTEM_CHANGE_INFORM)
+                            if (param.EventKind == ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadSystem)
                             {
                                 cls_String = string.Format(Program.LanguageSettingData.Msg_SystemSelection_SystemSettingReadError, Program.CommonSettingData.lastState.system.name);
                             }
@@ -743,7 +745,7 @@ namespace PelreMex
                         updateResult = true;
                     }
                     break;
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.SAVE_OPTION_CHANGE_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.eSaveOption:
                     {
                         //オプション設定ファイルの保存
                         Program.RecordingManager.setRecordingDataFolderPath(ClsDefine.RecordingDataPath(Program.OptionSettingData.system.options.recordingDataFolderPath, Program.CommonSettingData.lastState.system.name));
@@ -758,14 +760,14 @@ namespace PelreMex
                         UpdateStorageSpaceValue();
                     }
                     break;
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.LOAD_OPTION_CHANGE_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadOption:
                     //オプション設定ファイルのロード
                     Program.LoadOptionFile();
                     Program.RecordingManager.setRecordingDataFolderPath(ClsDefine.RecordingDataPath(Program.OptionSettingData.system.options.recordingDataFolderPath, Program.CommonSettingData.lastState.system.name));
                     Program.SearchManager.setRecordingDataFolderPath(ClsDefine.RecordingDataPath(Program.OptionSettingData.system.options.recordingDataFolderPath, Program.CommonSettingData.lastState.system.name));
                     UpdateStorageSpaceValue();
                     break;
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.ENABLE_RECORDING_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.eRecord:
                     {
                         EquipmentSelect equipmentselect = (EquipmentSelect)param.EventObject;
                         TerminalMonitorConnectInfo newconnectionstation = null;
@@ -793,7 +795,7 @@ namespace PelreMex
                                     //録音管理停止中の場合は接続を行わない
                                     if (pause)
                                     {
-                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.FileRecordingManagementStop;
+                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Pausing;
                                         result = true;
                                         break;
                                     }
@@ -808,16 +810,16 @@ namespace PelreMex
                                     }
                                     ClsDefine.ConnectStatusEnum connect = Program.TerminalManager.GetConnectStatus(Program.SystemSettingData.system.equipmentList[iEquipment].id);
                                     //端末監視通信マネージャ未接続・接続中の場合は未接続にする
-                                    if (connect == ClsDefine.ConnectStatusEnum.Unconnected ||
-                                        connect == ClsDefine.ConnectStatusEnum.Connecting)
+                                    if (connect == ClsDefine.ConnectStatusEnum.eDisconnect ||
+                                        connect == ClsDefine.ConnectStatusEnum.eConnectWait)
                                     {
-                                        Status status = Status.NotConnected;
-                                        // The new line takes the first non-NotConnected status of
+                                        Status status = Status.None;
+                                        // The new line takes the first non-None status of
                                         // a sibling line on the same equipment, so it shows the
                                         // same state as the others.
                                         for (int i = 0; i < Program.SystemSettingData.system.equipmentList[iEquipment].stationList.Count; i++)
                                         {
-                                            if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[i].status != Status.NotConnected)
+                                            if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[i].status != Status.None)
                                             {
                                                 status = Program.SystemSettingData.system.equipmentList[iEquipment].stationList[i].status;
                                                 break;
@@ -827,9 +829,9 @@ namespace PelreMex
                                         result = true;
                                         break;
                                     }
-                                    else if (connect == ClsDefine.ConnectStatusEnum.Connected)
+                                    else if (connect == ClsDefine.ConnectStatusEnum.eConnecting)
                                     {		// 端末監視通信マネージャ接続済
-                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.StandBy;
+                                        Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Ready;
                                         //画面初期表示用リモート開始要求送信
                                         Program.TerminalManager.sendRequest(new ClsTerminalMonitorParameterRecReq(Program.SystemSettingData.system.equipmentList[iEquipment].id, string.Format("{0}:{1}", Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id), Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].enableRecordingPaging));
                                         result = true;
@@ -862,7 +864,7 @@ namespace PelreMex
                                     }
                                     Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording = false;
 
-                                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.NotConnected;
+                                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.None;
                                     result = true;
 
                                     bool isretry = false;
@@ -900,7 +902,7 @@ namespace PelreMex
                         }
                         break;
                     }
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.PAGING_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.ePaging:
                     EquipmentSelect paging = (EquipmentSelect)param.EventObject;
                     int pageEquipmentNo = 0;
                     int pageLineNo = 0;
@@ -922,7 +924,7 @@ namespace PelreMex
                         }
                     }
                     break;
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.RECORD_PAUSE_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.ePause:
                     //一時停止への変更
                     lock (Program.RecState)
                     {
@@ -938,7 +940,7 @@ namespace PelreMex
                     UpdatePauseState(true);
                     result = true;
                     break;
-                case ClsProcessParameterSystemUpdateReq.EventKindEnum.RECORD_RESTART_INFORM:
+                case ClsProcessParameterSystemUpdateReq.EventKindEnum.eRestart:
                     //通常状態への変更
                     lock (Program.RecState)
                     {
@@ -1015,11 +1017,11 @@ namespace PelreMex
                     bExists = true;
                     // Error reports from a line stopped by file recording management are ignored
                     // so that its paused status is not overwritten.
-                    if (!Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording || Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.FileRecordingManagementStop)
+                    if (!Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording || Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.Pausing)
                     {
                         break;
                     }
-                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.RecordingFailed;
+                    Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.FailingToRecord;
                     bResult = true;
                     break;
                 }
@@ -1067,16 +1069,16 @@ namespace PelreMex
                         continue;
                     }
                     bExists = true;
-                    if (!Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording || Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.FileRecordingManagementStop)
+                    if (!Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording || Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.Pausing)
                     {
                         break;
                     }
-                    // Only WRITE_ERROR marks the line as failed; other save statuses leave it
+                    // Only eError marks the line as failed; other save statuses leave it
                     // unchanged.
                     switch (fileSaveParameterStatusReport.Status)
                     {
-                        case ClsFileSaveParameterStatusReport.StatusEnum.WRITE_ERROR:
-                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.RecordingFailed;
+                        case ClsFileSaveParameterStatusReport.StatusEnum.eError:
+                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.FailingToRecord;
                             bResult = true;
                             break;
                         default:
@@ -1275,10 +1277,10 @@ namespace PelreMex
 
             switch (param.EventKind)
             {
-                case ClsProcessParameterTimerReport.EventKindEnum.STORAGE_SPACE_CHECK:
+                case ClsProcessParameterTimerReport.EventKindEnum.eStorageSpace:
                     UpdateStorageSpaceValue();
                     break;
-                case ClsProcessParameterTimerReport.EventKindEnum.RETRY_REQUEST:
+                case ClsProcessParameterTimerReport.EventKindEnum.eRetryRequest:
                     ProcRetryRequestData(param.Obj);
                     break;
                 default:
@@ -1380,9 +1382,9 @@ namespace PelreMex
                 {
                     if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording)
                     {
-                        if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status != Status.FileRecordingManagementStop)
+                        if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status != Status.Pausing)
                         {
-                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.FileRecordingManagementStop;
+                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Pausing;
                         }
                     }
                 }
@@ -1559,12 +1561,12 @@ namespace PelreMex
                     {
                         break;
                     }
-                    // A station already back in StandBy needs no resend. Any other status re-sends
+                    // A station already back in Ready needs no resend. Any other status re-sends
                     // the recording request for that line. The timer is one-shot, so no new retry
                     // is armed here.
                     switch (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status)
                     {
-                        case Status.StandBy:
+                        case Status.Ready:
                             break;
                         default:
                             Program.TerminalManager.sendRequest(new ClsTerminalMonitorParameterRecReq(Program.SystemSettingData.system.equipmentList[iEquipment].id, string.Format("{0}:{1}", Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id), Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].enableRecordingPaging));
@@ -1674,10 +1676,10 @@ namespace PelreMex
                     if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].doRecording)
                     {
                         // Only lines whose status GetRecordingManagStatus accepts are reset to
-                        // NotConnected and stopped. Lines in other states keep their status.
+                        // None and stopped. Lines in other states keep their status.
                         if (ClsDefine.GetRecordingManagStatus(Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status))
                         {
-                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.NotConnected;
+                            Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.None;
                             bool isretry = false;
                             isretry = IsRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
 

@@ -1,4 +1,3 @@
-using ProgramLibrary;
 using PelreMex.App;
 using PelreMex.App.Controller;
 using PelreMex.App.Controller.CheckProductKey;
@@ -209,7 +208,7 @@ namespace PelreMex
                 plog.startThread();
                 plog.Start();
             }
-            plog.WriteLogProcess((int)ClsLogThread.LogInfoEnum.Information, "Main", ClsLogThread.LogDivisionEnum.Information, "Application Run(LogLevel=" + plog.LogLevel + ")");
+            plog.WriteLogProcess((int)ClsLogThread.LogLevelEnum.Info_1, "Main", ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Application Run(LogLevel=" + plog.LogLevel + ")");
 
             // 言語取り込み
             LanguageSettingData.Load(ClsDefine.LanguageSettingDataPath());
@@ -235,7 +234,7 @@ namespace PelreMex
                     decriptKeyStr = ProductKey.DecryptProductKey(CommonSettingData.productInfo.key);
 
                     // スタートキーファイルからキーを読み込む
-                    StartKeyFile.ReadKeyFile(ref startKeyStr, ClsDefine.ApplicationRootPath() + @"\" + ClsDefine.STARTKEY_FILE);
+                    StartKeyFile.ReadKeyFile(out startKeyStr, ClsDefine.ApplicationRootPath() + @"\" + ClsDefine.STARTKEY_FILE);
 
                     // Startup continues if either the decrypted stored key or the start key file
                     // passes; the key dialog is shown only when both fail, and closing it without
@@ -281,7 +280,7 @@ namespace PelreMex
 
             // Shutdown logging runs on every path after logging was set up, including cancel; the
             // thread gets up to 5000 for stopThread before Close.
-            plog.WriteLogProcess((int)ClsLogThread.LogInfoEnum.Information, "Main", ClsLogThread.LogDivisionEnum.Information, "Application Exit");
+            plog.WriteLogProcess((int)ClsLogThread.LogLevelEnum.Info_1, "Main", ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Application Exit");
             plog.Stop();
             plog.stopThread(5000);
             plog.Close();
@@ -351,7 +350,7 @@ namespace PelreMex
             // is still returned so the caller can report it; the baseline copy is taken after the
             // replacement.
             ClsDefine.CheckDirectoryResultEnum ret = ClsDefine.CheckDirectory(OptionSettingData.system.options.recordingDataFolderPath);
-            if (ret != ClsDefine.CheckDirectoryResultEnum.OK)
+            if (ret != ClsDefine.CheckDirectoryResultEnum.eSuccess)
             {
                 OptionSettingData.system.options.recordingDataFolderPath = ClsDefine.RecordingDataDefaultPath();
             }

@@ -215,7 +215,7 @@ namespace PelreMex.View
 
             if (sender == this.menuSave)
             {
-                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.SystemSaveStart, null);
+                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.eSaveSystem, null);
                 Program.MainProcess.SendEvent(this, evData);
             }
             else if (sender == this.menuLoad)
@@ -239,7 +239,7 @@ namespace PelreMex.View
                         return;
                     }
                 }
-                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.SystemLoadReq, null);
+                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadSystemMenu, null);
                 Program.MainProcess.SendEvent(this, evData);
             }
             else if (sender == this.menuExit)
@@ -253,7 +253,7 @@ namespace PelreMex.View
             }
             else if (sender == this.menuPause)
             {
-                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.RecordingPauseReq, null);
+                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.ePause, null);
                 Program.MainProcess.SendEvent(this, evData);
             }
             else if (sender == this.menuRestart)
@@ -281,7 +281,7 @@ namespace PelreMex.View
                         );
                     return;
                 }
-                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.RecordingRestartReq, null);
+                evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.eRestart, null);
                 Program.MainProcess.SendEvent(this, evData);
             }
             else if (sender == this.menuOptions)
@@ -327,9 +327,9 @@ namespace PelreMex.View
                         (resultDialog.HasValue == true))
                     {
                         Program.OptionSettingData = new ClsOptionSettingData(formOption.OptionSettingData);
-                        // OptionChangeReq is sent after the new setting is stored, so the main
+                        // eSaveOption is sent after the new setting is stored, so the main
                         // process reads the updated values.
-                        evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.OptionChangeReq, null);
+                        evData = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.eSaveOption, null);
                         Program.MainProcess.SendEvent(this, evData);
                     }
                 }
@@ -354,7 +354,7 @@ namespace PelreMex.View
                     if (mEquipmentSelects[index].Equals(grdEquipmentSelect.CurrentItem))
                     {
                         equipmentSelect = new EquipmentSelect((EquipmentSelect)grdEquipmentSelect.CurrentItem);
-                        ClsProcessParameterSystemUpdateReq evSet = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.EquipmentSelectRecordUpdateReq, equipmentSelect);
+                        ClsProcessParameterSystemUpdateReq evSet = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.eRecord, equipmentSelect);
                         Program.MainProcess.SendEvent(this, evSet);
                         break;
                     }
@@ -381,7 +381,7 @@ namespace PelreMex.View
                         // Sends a copy of the row, including the changed Paging flag, for the main
                         // process to apply.
                         equipmentSelect = new EquipmentSelect((EquipmentSelect)grdEquipmentSelect.CurrentItem);
-                        ClsProcessParameterSystemUpdateReq evSet = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.EquipmentSelectPagingUpdateReq, equipmentSelect);
+                        ClsProcessParameterSystemUpdateReq evSet = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.ePaging, equipmentSelect);
                         Program.MainProcess.SendEvent(this, evSet);
                         break;
                     }
@@ -631,20 +631,20 @@ namespace PelreMex.View
             ClsExportConfirmWaitRequest exportConfirmWaitRequest = new ClsExportConfirmWaitRequest();
             // Starts as Cancel, so a result not listed below, such as closing the box, is treated
             // as Cancel.
-            exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.Cancel;
+            exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.eCancel;
             switch (resultCustomMessageBox)
             {
                 case CustomMessageBoxResult.Cancel:
-                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.Cancel;
+                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.eCancel;
                     break;
                 case CustomMessageBoxResult.Yes:
-                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.Yes;
+                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.eYes;
                     break;
                 case CustomMessageBoxResult.No:
-                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.No;
+                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.eNo;
                     break;
                 case CustomMessageBoxResult.YesToAll:
-                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.YesToAll;
+                    exportConfirmWaitRequest.OverWriteKind = ClsExportConfirmWaitRequest.OverWriteKindEnum.eAll;
                     break;
             }
             // The chosen overwrite answer is sent back to the main process, which waits for it
@@ -911,11 +911,12 @@ namespace PelreMex.View
             UpdateStorageSpaceValue();
             UpdateMenu();
 
-            // The equipment data refresh is requested before recording starts. The grid rows and
+            // The option load, which measures free space, is requested before the system load,
+            // which starts the exchanges only when free space is known. The grid rows and
             // statuses are filled in through StatusUpdateEvent.
-            ClsProcessParameterSystemUpdateReq evSet = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.EquipmentRecordDataUpdateReq, null);
+            ClsProcessParameterSystemUpdateReq evSet = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadOption, null);
             Program.MainProcess.SendEvent(this, evSet);
-            ClsProcessParameterSystemUpdateReq evStart = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.RecordingStartReq, null);
+            ClsProcessParameterSystemUpdateReq evStart = new ClsProcessParameterSystemUpdateReq(ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadSystem, null);
             Program.MainProcess.SendEvent(this, evStart);
             return true;
         }
@@ -2207,11 +2208,11 @@ namespace PelreMex.View
 
             if (this.rbAND.IsChecked == true)
             {
-                searchcondition.Condition = ClsSearchCondition.ConditionAndOrEnum.And;
+                searchcondition.Condition = ClsSearchCondition.Condition_AND;
             }
             else
             {
-                searchcondition.Condition = ClsSearchCondition.ConditionAndOrEnum.Or;
+                searchcondition.Condition = ClsSearchCondition.Condition_OR;
             }
 
             string strValue;
@@ -2242,7 +2243,7 @@ namespace PelreMex.View
             // The station name is mapped to half-width characters through LCMAP_HALFWIDTH. The
             // half-width prolonged sound mark is then turned into '-' and the text upper-cased, so
             // that full-width, half-width and case variants compare as equal.
-            strValue = ClsMapStringExWrapper.MapString(this.txtStationname.Text.Trim(), ClsMapStringExWrapper.MapFlag.LCMAP_HALFWIDTH, 1024);
+            strValue = ClsMapStringExWrapper.MapString(this.txtStationname.Text.Trim(), ClsMapStringExWrapper.MapFlag.HalfWidth, 1024);
             if (!string.IsNullOrEmpty(strValue))
             {
                 searchcondition.Stationname = strValue.Replace('ｰ', '-').ToUpper();

@@ -55,7 +55,7 @@ namespace PelreMex.View
                 // If the typed path fails the check, the browser starts from the default recording
                 // folder instead. That folder is created first when possible.
                 checkresult = ClsDefine.CheckDirectory(dirpath);
-                if (checkresult != ClsDefine.CheckDirectoryResultEnum.CheckDirectoryResult_OK)
+                if (checkresult != ClsDefine.CheckDirectoryResultEnum.eSuccess)
                 {
                     dirpath = ClsDefine.RecordingDataDefaultPath();
                     if (!System.IO.Directory.Exists(dirpath))
@@ -87,7 +87,7 @@ namespace PelreMex.View
                 // The folder is checked again on OK because the user may have typed any text in
                 // the box.
                 checkresult = ClsDefine.CheckDirectory(txtRecordDataFolder.Text);
-                if (checkresult == ClsDefine.CheckDirectoryResultEnum.CheckDirectoryResult_OK)
+                if (checkresult == ClsDefine.CheckDirectoryResultEnum.eSuccess)
                 {
                     // The settings object is changed only after the check passes, so on Cancel or
                     // a failed check the caller's data is left as it was.
@@ -99,11 +99,11 @@ namespace PelreMex.View
                 {
                     // Any other non-OK check result shows no message, and the dialog stays open in
                     // every failure case.
-                    if (checkresult == ClsDefine.CheckDirectoryResultEnum.CheckDirectoryResult_PathError)
+                    if (checkresult == ClsDefine.CheckDirectoryResultEnum.eNotFound)
                     {
                         System.Windows.MessageBox.Show(this, Program.LanguageSettingData.Msg_RecordingOption_PathError, Program.LanguageSettingData.CommonText1_AppName, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
-                    else if (checkresult == ClsDefine.CheckDirectoryResultEnum.CheckDirectoryResult_PathWriteError)
+                    else if (checkresult == ClsDefine.CheckDirectoryResultEnum.eWaitError)
                     {
                         System.Windows.MessageBox.Show(this, Program.LanguageSettingData.Msg_RecordingOption_PathWriteError, Program.LanguageSettingData.CommonText1_AppName, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
