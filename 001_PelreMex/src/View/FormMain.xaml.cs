@@ -833,8 +833,7 @@ namespace PelreMex.View
             {
                 for (int count = 0; count < this.mSearchSelects.Count; count++)
                 {
-                    // Only checked rows are exported, in grid order. Both called parties are sent,
-                    // although the grid shows only the first.
+                    // Only checked rows are exported, in grid order. Both called parties are sent.
                     if (this.mSearchSelects[count].Export)
                     {
                         ClsExportRequestData evExportRequestData = new ClsExportRequestData();
