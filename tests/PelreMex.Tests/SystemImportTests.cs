@@ -69,10 +69,10 @@ namespace PelreMex.Tests
             Put(1, 12, Encoding.UTF8.GetBytes(storedPassword));
             Equipment(100, 1, "N-8600MS", "Main", "127.0.0.10");
             Equipment(200, 11, "N-8000EX", "Sub", "127.0.0.11");
-            Station(100, 1, "N-8510MS", 101, "Gate");
-            Station(100, 2, "N-8540DS", 7, "受付");
-            Station(200, 1, "N-8510MS", 201, "Office");
-            Station(200, 2, "N-8540DS", 202, "Door");
+            Station(100, 1, "Station-MS", 101, "Gate");
+            Station(100, 2, "Station-DS", 7, "受付");
+            Station(200, 1, "Station-MS", 201, "Office");
+            Station(200, 2, "Station-DS", 202, "Door");
             // A table the reader skips (AudioTrigger 18), as a real export goes on past stations.
             Put(18, 1, Sjis(SystemName));
             string path = Path.Combine(mDir, SystemName + ".pi8");
@@ -111,11 +111,11 @@ namespace PelreMex.Tests
             equipment main = system.equipmentList[0];
             Assert.Equal(new object[] { 1, "N-8600MS", "Main", "127.0.0.10", 20000 },
                 new object[] { main.id, main.type, main.name, main.network.ipAddress, main.network.tcpPort });
-            Assert.Equal(new[] { "1 101 Gate N-8510MS", "2 007 受付 N-8540DS" },
+            Assert.Equal(new[] { "1 101 Gate Station-MS", "2 007 受付 Station-DS" },
                 main.stationList.ConvertAll(s => s.id + " " + s.number + " " + s.name + " " + s.type));
             Assert.DoesNotContain(main.stationList, s => s.doRecording || s.enableRecordingPaging);
 
-            // On an N-8000EX only the master stations (type with "MS") are recordable.
+            // On the EX equipment type only the master stations (type with "MS") are recordable.
             equipment sub = system.equipmentList[1];
             Assert.Equal(11, sub.id);
             Assert.Equal(new[] { "1 201 Office" }, sub.stationList.ConvertAll(s => s.id + " " + s.number + " " + s.name));
