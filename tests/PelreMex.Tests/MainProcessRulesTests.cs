@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using PelreMex.App;
+using PelreMex.App.Controller.ParameterLibrary;
 using PelreMex.App.Model.Data;
 using PelreMex.App.Model.Setting;
 using Xunit;
@@ -35,6 +36,47 @@ namespace PelreMex.Tests
             Assert.Equal(0, loaded.CompareTo(saved));
             Assert.Equal("System1", loaded.system.name);
             Assert.Equal(@"D:\Recordings", loaded.system.options.recordingDataFolderPath);
+        }
+
+        [Fact]
+        public void SystemChangeIsFoundWhenOneSideHasAnEmptyList()
+        {
+            // CheckExit offers to save when the system differs from the copy loaded at start.
+            ClsSystemSettingData loaded = new ClsSystemSettingData();
+            ClsSystemSettingData withEquipment = new ClsSystemSettingData(loaded);
+            withEquipment.system.equipmentList.Add(new equipment());
+            ClsSystemSettingData withName = new ClsSystemSettingData(loaded);
+            withName.system.allStationsNameList.Add(new stationName());
+            equipment withStation = new equipment();
+            withStation.stationList.Add(new station());
+
+            Assert.Equal(0, loaded.CompareTo(new ClsSystemSettingData(loaded)));
+            foreach (ClsSystemSettingData changed in new[] { withEquipment, withName })
+            {
+                Assert.NotEqual(0, changed.CompareTo(loaded));
+                Assert.NotEqual(0, loaded.CompareTo(changed));
+            }
+            Assert.NotEqual(0, withStation.CompareTo(new equipment()));
+            Assert.NotEqual(0, new equipment().CompareTo(withStation));
+        }
+
+        [Fact]
+        public void ReportsBuiltWithoutTheirParameterCopy()
+        {
+            // ClsProcessParameter.Copy copies each kind of message that ClsMainProcess handles.
+            ClsProcessParameter[] reports =
+            {
+                new ClsProcessParameterStatusChangeReport(), new ClsProcessParameterRecDataRecvErrReport(),
+                new ClsProcessParameterFileOutputErrReport(), new ClsProcessParameterSearchStatusChangeReport(),
+                new ClsProcessParameterSearchResultReport(), new ClsProcessParameterSearchEndReport(),
+                new ClsProcessParameterExportStatusChangeReport(), new ClsProcessParameterExportConfirmWaitReport(),
+                new ClsProcessParameterExportEndReport(), new ClsProcessParameterExportStopReq(),
+            };
+
+            foreach (ClsProcessParameter report in reports)
+            {
+                Assert.Equal(report.Parameter, ClsProcessParameter.Copy(report).Parameter);
+            }
         }
 
         [Fact]

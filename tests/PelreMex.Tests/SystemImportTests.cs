@@ -45,19 +45,26 @@ namespace PelreMex.Tests
             Put(5, 31, new byte[] { 1 });
         }
 
-        // Table 9: id 3, line_no 4 (1 byte), sta_type 5, sta_no 6 (4 bytes), sta_name 7;
-        // second_call_level 77 closes the record.
+        // Table 9: id 3, line_no 4 (1 byte), sta_type 5 (left out for an unused line), sta_no 6
+        // (4 bytes), sta_name 7; second_call_level 77 closes the record.
         private void Station(short equipmentId, byte line, string type, int number, string name)
         {
             Put(9, 3, BitConverter.GetBytes(equipmentId));
             Put(9, 4, new byte[] { line });
-            Put(9, 5, Encoding.UTF8.GetBytes(type));
+            if (type != null)
+            {
+                Put(9, 5, Encoding.UTF8.GetBytes(type));
+            }
             Put(9, 6, BitConverter.GetBytes(number));
             Put(9, 7, Sjis(name));
             Put(9, 77, new byte[] { 1 });
         }
 
-        private string WritePi8(string storedPassword)
+        // How the station table ends: another table follows, a zero parameter key closes it, or
+        // the file ends with it (its last byte, 1, is also the system table's key).
+        public enum Ending { NextTable, ZeroKey, EndOfFile }
+
+        private string WritePi8(string storedPassword, Ending ending = Ending.NextTable)
         {
             // 32-byte header: major, minor, 6 reserved, 19-byte date text, 5 reserved.
             mPi8.Write(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 }, 0, 8);
@@ -72,9 +79,17 @@ namespace PelreMex.Tests
             Station(100, 1, "Station-MS", 101, "Gate");
             Station(100, 2, "Station-DS", 7, "受付");
             Station(200, 1, "Station-MS", 201, "Office");
+            Station(200, 3, null, 0, string.Empty);
             Station(200, 2, "Station-DS", 202, "Door");
-            // A table the reader skips (AudioTrigger 18), as a real export goes on past stations.
-            Put(18, 1, Sjis(SystemName));
+            if (ending == Ending.ZeroKey)
+            {
+                Put(9, 0, new byte[0]);
+            }
+            if (ending != Ending.EndOfFile)
+            {
+                // A table the reader skips (AudioTrigger 18), as a real export goes on past stations.
+                Put(18, 1, Sjis(SystemName));
+            }
             string path = Path.Combine(mDir, SystemName + ".pi8");
             File.WriteAllBytes(path, mPi8.ToArray());
             return path;
@@ -100,10 +115,13 @@ namespace PelreMex.Tests
             return plain != null && plain.CompareTo(typed) == 0;
         }
 
-        [Fact]
-        public void ImportedSystemSavesAndLoadsBackWithItsEquipmentAndStations()
+        [Theory]
+        [InlineData(Ending.NextTable)]
+        [InlineData(Ending.ZeroKey)]
+        [InlineData(Ending.EndOfFile)]
+        public void ImportedSystemSavesAndLoadsBackWithItsEquipmentAndStations(Ending ending)
         {
-            ClsSystemSettingData loaded = ImportAndReload(WritePi8(new N8000PasswordManager(SystemName).EncryptPassword("1234")));
+            ClsSystemSettingData loaded = ImportAndReload(WritePi8(new N8000PasswordManager(SystemName).EncryptPassword("1234"), ending));
             SystemInfoSystemSettings system = loaded.system;
 
             Assert.Equal(SystemName, system.name);
@@ -115,7 +133,8 @@ namespace PelreMex.Tests
                 main.stationList.ConvertAll(s => s.id + " " + s.number + " " + s.name + " " + s.type));
             Assert.DoesNotContain(main.stationList, s => s.doRecording || s.enableRecordingPaging);
 
-            // On the EX equipment type only the master stations (type with "MS") are recordable.
+            // On the EX equipment type only the master stations (type with "MS") are recordable;
+            // its unused line has no type and is left out of both lists.
             equipment sub = system.equipmentList[1];
             Assert.Equal(11, sub.id);
             Assert.Equal(new[] { "1 201 Office" }, sub.stationList.ConvertAll(s => s.id + " " + s.number + " " + s.name));

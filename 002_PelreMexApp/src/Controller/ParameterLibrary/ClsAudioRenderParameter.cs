@@ -74,6 +74,11 @@ namespace PelreMex.App.Controller.ParameterLibrary
         static public ClsAudioRenderParameter Copy(ClsAudioRenderParameter data)
         {
             ClsAudioRenderParameter ret = null;
+            // A message built with its default constructor holds no parameter; nor does its copy.
+            if (data == null)
+            {
+                return ret;
+            }
             // Copy dispatches on the Parameter field. A derived object whose Parameter does not
             // match its class fails the cast, and an unknown value returns null.
             switch (data.Parameter)

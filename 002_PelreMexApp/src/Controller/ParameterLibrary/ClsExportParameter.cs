@@ -48,6 +48,11 @@ namespace PelreMex.App.Controller.ParameterLibrary
         {
             ClsExportParameter copy = null;
 
+            // A message built with its default constructor holds no parameter; nor does its copy.
+            if (data == null)
+            {
+                return copy;
+            }
             switch (data.Parameter)
             {
                 case ClsExportParameter.ParameterKindEnum.eNothing:

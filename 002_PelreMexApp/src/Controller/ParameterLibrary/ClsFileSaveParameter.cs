@@ -65,6 +65,11 @@ namespace PelreMex.App.Controller.ParameterLibrary
         {
             // Stays null for a Parameter value outside the enum.
             ClsFileSaveParameter ret = null;
+            // A message built with its default constructor holds no parameter; nor does its copy.
+            if (data == null)
+            {
+                return ret;
+            }
             // If you add a parameter kind, you must also add a case here, or Copy returns null for
             // it.
             switch (data.Parameter)

@@ -47,6 +47,11 @@ namespace PelreMex.App.Controller.ParameterLibrary
         {
             ClsSearchParameter copy = null;
 
+            // A message built with its default constructor holds no parameter; nor does its copy.
+            if (data == null)
+            {
+                return copy;
+            }
             switch (data.Parameter)
             {
                 case ClsSearchParameter.ParameterKindEnum.eNothing:

@@ -96,6 +96,11 @@ namespace PelreMex.App.Controller.ParameterLibrary
         public static ClsTerminalMonitorParameter Copy(ClsTerminalMonitorParameter data)
         {
             ClsTerminalMonitorParameter copyData = null;
+            // A message built with its default constructor holds no parameter; nor does its copy.
+            if (data == null)
+            {
+                return copyData;
+            }
             switch (data.Parameter)
             {
                 case ParameterKindEnum.eNothing:

@@ -46,7 +46,7 @@ namespace PelreMex.App.Controller.SocketLibrary
         protected int mErrorCode = 0;               //!< エラーコード
         /// <summary>
         /// Buffer for the fixed-size spooling mode. It is null when no spool is active, and is
-        /// handed to the caller and reset once full.
+        /// handed to the caller and reset once full. Line mode keeps an unended line in it.
         /// </summary>
         protected byte[] mSpool = null;             //!< スプールバッファ
         /// <summary>
@@ -187,9 +187,11 @@ namespace PelreMex.App.Controller.SocketLibrary
                 mSocket.Blocking = false;                                                                   //ノンブロッキング モード
                 try
                 {
-                    // A socket that connects synchronously still leaves mConnectReqFlg false,
-                    // unlike the asynchronous success path.
+                    // A connect that completes at once counts as success, like the asynchronous
+                    // success path.
                     mSocket.Connect(hostname, port);                                                        //ソケット接続処理
+                    mConnectReqFlg = true;
+                    rc = true;
                 }
                 catch (SocketException ex)
                 {
@@ -398,6 +400,10 @@ namespace PelreMex.App.Controller.SocketLibrary
                 }
 
             }
+            else
+            {
+                rc = PollingResultEnum.eClosed;
+            }
 
             //非同期接続要求中
             if (mConnectReqFlg && (!mConnectingFlg))
@@ -437,10 +443,19 @@ namespace PelreMex.App.Controller.SocketLibrary
                     {
                         // Keeps sending until the whole buffer is accepted. Each partial send
                         // copies the unsent tail into a new array. For example, 100 bytes with 60
-                        // sent leaves a 40-byte buffer for the next pass.
+                        // sent leaves a 40-byte buffer for the next pass. While the send buffer is
+                        // full, nothing is taken and the rest is sent again after 10 ms.
                         while (buffer.Length > 0)
                         {
-                            sendsize = mSocket.Send(buffer);
+                            try
+                            {
+                                sendsize = mSocket.Send(buffer);
+                            }
+                            catch (SocketException ex) when (ex.SocketErrorCode == SocketError.WouldBlock)
+                            {
+                                sendsize = 0;
+                                System.Threading.Thread.Sleep(10);
+                            }
                             if (sendsize < buffer.Length)
                             {
                                 //一部送信した場合送信バッファのサイズ分、送信バッファを変更して、送信を行う
@@ -601,12 +616,21 @@ namespace PelreMex.App.Controller.SocketLibrary
             // Reads exactly one byte per receive, so the terminator can never be overrun and bytes
             // after it stay in the socket.
             receivedData = new byte[1];
-            // Line mode starts from zero on every call and keeps no state. Bytes read before a 0
-            // or -1 return are lost and not carried into the next call.
-            mSpoolSize = 0;
 
             //受信領域作成
             s = new MemoryStream();
+            // The bytes of a line not yet ended when a call returned 0 are kept in mSpool, and the
+            // next call goes on from them, window included.
+            if (mSpool != null)
+            {
+                s.Write(mSpool, 0, mSpoolSize);
+                int keep = Math.Min(endBuffer.Length, mSpoolSize);
+                Buffer.BlockCopy(mSpool, mSpoolSize - keep, endBuffer, endBuffer.Length - keep, keep);
+            }
+            else
+            {
+                mSpoolSize = 0;
+            }
 
             buffer = null;
 
@@ -649,17 +673,20 @@ namespace PelreMex.App.Controller.SocketLibrary
 
                     // Total line length including the terminator bytes.
                     len = mSpoolSize;
+                    mSpool = null;
                     mSpoolSize = 0;
                 }
                 else if (receivelen == 0)
                 {
                     //未受信中
                     len = receivelen;
+                    mSpool = s.ToArray();
                 }
                 else
                 {
                     //受信エラー
                     len = -1;
+                    mSpool = null;
                 }
             }
 

@@ -169,7 +169,8 @@ namespace PelreMex.App.Model.Convert
         {
             bool result = false;
             //MSが入っているかどうかで調べる
-            if (type.IndexOf("MS") >= 0)
+            // An unused line has no type and is not recordable.
+            if (type != null && type.IndexOf("MS") >= 0)
             {
                 result = true;
             }

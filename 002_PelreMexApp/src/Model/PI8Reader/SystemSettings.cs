@@ -885,7 +885,11 @@ namespace PelreMex.App.Model.PI8Reader
 
             // paramID == 1 が消えたところでwhile文が終了した場合、
             // 親パラメータのIDも無駄に読んでしまているので、ポインタを戻す（byteの位置関係を戻す）
-            pi8MemoryStream.Position--;
+            // At the end of the file nothing was read (-1), so there is nothing to step back over.
+            if (paramID != -1)
+            {
+                pi8MemoryStream.Position--;
+            }
         }
 
 
@@ -1005,7 +1009,11 @@ namespace PelreMex.App.Model.PI8Reader
 
             // paramID_Child == 5 が消えたところでwhile文が終了した場合、
             // 親パラメータのIDも無駄に読んでしまているので、ポインタを戻す（byteの位置関係を戻す）
-            pi8MemoryStream.Position--;
+            // At the end of the file nothing was read (-1), so there is nothing to step back over.
+            if (paramID_Child != -1)
+            {
+                pi8MemoryStream.Position--;
+            }
         }
 
 
@@ -1035,6 +1043,8 @@ namespace PelreMex.App.Model.PI8Reader
                 // パラメータIDが0だったら終わる
                 if (paramID_parent == 0)
                 {
+                    // The stations read so far still go to their devices.
+                    this.CombineEquipmentsAndStations();
                     return;
                 }
 
@@ -1109,7 +1119,11 @@ namespace PelreMex.App.Model.PI8Reader
 
             // paramID_Child == 9 が消えたところでwhile文が終了した場合、
             // 親パラメータのIDも無駄に読んでしまているので、ポインタを戻す（byteの位置関係を戻す）
-            pi8MemoryStream.Position--;
+            // At the end of the file nothing was read (-1), so there is nothing to step back over.
+            if (paramID_Child != -1)
+            {
+                pi8MemoryStream.Position--;
+            }
 
             // 機器と端局のリスト作成が終わったので、リストを結合してやる（これでやっとリストが完成した）
             this.CombineEquipmentsAndStations();
@@ -1222,7 +1236,11 @@ namespace PelreMex.App.Model.PI8Reader
 
             // paramID_Child == 14 が消えたところでwhile文が終了した場合、
             // 親パラメータのIDも無駄に読んでしまているので、ポインタを戻す（byteの位置関係を戻す）
-            pi8MemoryStream.Position--;
+            // At the end of the file nothing was read (-1), so there is nothing to step back over.
+            if (paramID_child != -1)
+            {
+                pi8MemoryStream.Position--;
+            }
         }
 
         /// <summary>

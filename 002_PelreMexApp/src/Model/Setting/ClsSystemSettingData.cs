@@ -321,9 +321,8 @@ namespace PelreMex.App.Model.Setting
             {
                 return -1;
             }
-            // An empty list on either side is treated like a missing one, so an empty list and a
-            // non-empty list can compare equal when this side is empty. The order of the stations
-            // matters.
+            // An empty list on either side is treated like a missing one, and differs from a
+            // non-empty list. The order of the stations matters.
             if (stationList != null && stationList.Count > 0 && src.stationList != null && src.stationList.Count > 0)
             {
                 if (stationList.Count != src.stationList.Count) { return -1; }
@@ -332,7 +331,7 @@ namespace PelreMex.App.Model.Setting
                     if (stationList[i].CompareTo(src.stationList[i]) != 0) { return -1; }
                 }
             }
-            else if (stationList != null && stationList.Count > 0 && src.stationList == null)
+            else if ((stationList != null && stationList.Count > 0) != (src.stationList != null && src.stationList.Count > 0))
             {
                 return -1;
             }
@@ -440,8 +439,8 @@ namespace PelreMex.App.Model.Setting
 
             if (ClsDefine.StringCompareTo(name, src.name) == false) { return -1; }
             if (ClsDefine.StringCompareTo(password, src.password) == false) { return -1; }
-            // Lists are compared in order, element by element, using the same one-sided rule for
-            // null and empty lists as equipment.CompareTo.
+            // Lists are compared in order, element by element, using the same rule for null and
+            // empty lists as equipment.CompareTo.
             if (equipmentList != null && equipmentList.Count > 0 && src.equipmentList != null && src.equipmentList.Count > 0)
             {
                 if (equipmentList.Count != src.equipmentList.Count) { return -1; }
@@ -450,7 +449,7 @@ namespace PelreMex.App.Model.Setting
                     if (equipmentList[i].CompareTo(src.equipmentList[i]) != 0) { return -1; }
                 }
             }
-            else if (equipmentList != null && equipmentList.Count > 0 && src.equipmentList == null)
+            else if ((equipmentList != null && equipmentList.Count > 0) != (src.equipmentList != null && src.equipmentList.Count > 0))
             {
                 return -1;
             }
@@ -462,7 +461,7 @@ namespace PelreMex.App.Model.Setting
                     if (allStationsNameList[i].CompareTo(src.allStationsNameList[i]) != 0) { return -1; }
                 }
             }
-            else if (allStationsNameList != null && allStationsNameList.Count > 0 && src.allStationsNameList == null)
+            else if ((allStationsNameList != null && allStationsNameList.Count > 0) != (src.allStationsNameList != null && src.allStationsNameList.Count > 0))
             {
                 return -1;
             }
