@@ -174,11 +174,11 @@ namespace PelreMex.App
         // LCMapString returns the number of characters written, and zero when it fails.
         size = LCMapString(locale, (uint)flags, source, source.Length, buffer, buffer.Length);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
-        // A marshalling exception is treated the same as a zero return, so the caller only ever
-        // sees a Win32Exception.
-        size = 0;
+        // A marshalling exception also comes out as a Win32Exception, so the caller only ever
+        // sees that type, and it carries the real exception as its cause.
+        throw new Win32Exception(ex.Message, ex);
       }
       if (size == 0)
       {

@@ -177,13 +177,13 @@ namespace PelreMex.App.Controller
     /// <returns>true:エラーコードを返却しない</returns>
     public bool start(ClsAudioRenderProperty audiorenderproperty)
     {
-      // Any recorder already running for this terminal is stopped first, so each terminal has at
-      // most one recorder in the list.
-      StopAudioRender(audiorenderproperty.StnNo);
       var value = new ClsAudioRender();
 
       lock (mAudioRenderList)
       {
+        // Any recorder already running for this terminal is stopped first under the same lock, so
+        // each terminal has at most one recorder in the list.
+        StopAudioRender(audiorenderproperty.StnNo);
         // The recorder is added and started while the lock is held, so a concurrent stop or folder
         // change cannot miss it.
         mAudioRenderList.Add(value);

@@ -95,10 +95,8 @@ namespace PelreMex.App.Controller
                     if( this.mSearchThreadList[i].ProcessStatus != ClsSearchThread.ProcessStatusEnum.eWaiting )
                         return false;
                 }
-            }
 
-            lock (this.mSearchThreadList)
-            {
+                // The check and the add are under one lock, so two starts cannot both pass it.
                 ClsSearchThread searchthread = new ClsSearchThread();
                 this.mSearchThreadList.Add(searchthread);
                 searchthread.Open(mTargetForm);

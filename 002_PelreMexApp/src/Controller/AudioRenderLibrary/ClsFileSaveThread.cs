@@ -317,7 +317,14 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                     bool stat = this.OpenWaveFile(this.mRecordingDataFileName);
 
                     if (stat) {
-                        stat = this.CreateWaveFileHeader(this.mAudioRenderProperty);
+                        // A header that cannot be written closes the file and ends as an error.
+                        try {
+                            stat = this.CreateWaveFileHeader(this.mAudioRenderProperty);
+                        }
+                        catch (Exception) {
+                            this.CloseWaveFile();
+                            stat = false;
+                        }
                     }
                     if (!stat) {
 

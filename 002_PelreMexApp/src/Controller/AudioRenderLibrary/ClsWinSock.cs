@@ -40,10 +40,9 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         public struct in_addr
         {
             /// <summary>
-            /// ulong is eight bytes in .NET, wider than the four-byte address Winsock uses in this
-            /// struct.
+            /// The four-byte address, in network byte order.
             /// </summary>
-            public ulong S_addr;
+            public uint S_addr;
         }
 
         /// <summary>
@@ -74,7 +73,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         public struct ip_mreq
         {
             /// <summary>
-            /// Both members use in_addr, so this struct takes on that struct's width.
+            /// Both members use the four-byte in_addr, so the struct is eight bytes.
             /// </summary>
             public in_addr imr_multiaddr;
             public in_addr imr_interface;
@@ -221,9 +220,11 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
 
         /// <summary>
         /// inet_ntoaはuintでintotooctet書式の文字列で返却される
+        /// The text lies in a buffer that Winsock owns, so it is returned as a pointer for
+        /// Marshal.PtrToStringAnsi and never freed here.
         /// </summary>
         [DllImport("ws2_32.dll", CharSet = CharSet.Ansi, SetLastError = true)]
-        public static extern string inet_ntoa(
+        public static extern IntPtr inet_ntoa(
           [In] UInt32 ip
         );
 

@@ -239,7 +239,11 @@ namespace PelreMex.App.Controller.ExportLibrary
         public override bool Close()
         {
             // 親クラス
-            base.Close();
+            // The timer is released once the thread has ended.
+            if (base.Close())
+            {
+                mExportTimer.Dispose();
+            }
 
             return true;
         }
@@ -326,14 +330,15 @@ namespace PelreMex.App.Controller.ExportLibrary
         /// <returns>true:成功 false:失敗</returns>
         private bool receiveStart(ClsExportThreadMail mail)
         {
-            // 検索開始前に、タイマーを停止させる
-            mExportTimer.Change(-1, -1);
-
             // 起動時にIdle以外の場合NG
+            // A running export keeps its timer.
             if (ProcessStatus != ProcessStatusEnum.eWaiting)
             {
                 return false;
             }
+
+            // 検索開始前に、タイマーを停止させる
+            mExportTimer.Change(-1, -1);
 
             // 入力パラメータがnullなら、以後の処理を行わない
             if (mail.Obj == null)
@@ -549,6 +554,7 @@ namespace PelreMex.App.Controller.ExportLibrary
             // An empty list ends immediately with an end report of code 0.
             if (mExportFileRequestList.Count == 0)
             {
+                ProcessStatus = ProcessStatusEnum.eWaiting;
                 sendExportEndReport(0);
                 return false;
             }
@@ -640,6 +646,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                 else
                 {
                     // エクスポート終了の通知
+                    ProcessStatus = ProcessStatusEnum.eWaiting;
                     sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eNone);
                 }
             }

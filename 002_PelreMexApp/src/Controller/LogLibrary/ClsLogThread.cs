@@ -514,9 +514,8 @@ namespace PelreMex.App.Controller.LogLibrary
                 {
                     // Starting from the current serial, the loop moves on while the file is at or
                     // above ProcessLogSize. For example, if Process20240101_1 is full it tries _2,
-                    // and so on. Error and operation logs have no serial in their name, so if one
-                    // grows past the limit the serial keeps rising but the name stays the same and
-                    // the loop never ends.
+                    // and so on. Error and operation logs have no serial in their name, so they
+                    // keep their one file for the day whatever its size.
                     FileInfo f = new FileInfo(Path + fileName);
                     //存在しない場合は処理終了
                     if (f.Exists == false)
@@ -524,7 +523,7 @@ namespace PelreMex.App.Controller.LogLibrary
                         break;
                     }
                     //サイズを超えていない場合は処理終了
-                    else if (f.Length < ProcessLogSize)
+                    else if (f.Length < ProcessLogSize || obj.Type != LogTypeEnum.eProcessLog)
                     {
                         mLogFile[(int)obj.Type].mFileName = fileName;
                         break;
@@ -617,6 +616,12 @@ namespace PelreMex.App.Controller.LogLibrary
                 {
                     mLogFile[(int)obj.Type].mFileName = fileName;
                     deleteflg = true;
+                }
+                // The first error written after start purges old logs too, as ReceiveWriteLog does.
+                if (mDeleteFirestFlag[((int)obj.Type)] && SaveDay > 0)
+                {
+                    deleteflg = true;
+                    mDeleteFirestFlag[((int)obj.Type)] = false;
                 }
                 //書込み日付の変更(比較用)
                 mLogFile[(int)obj.Type].mWriteDate = obj.Date;

@@ -139,7 +139,11 @@ namespace PelreMex.App.Controller.SearchLibrary
         /// <returns></returns>
         public override bool Close()
         {
-            base.Close();
+            // The timer is released once the thread has ended.
+            if (base.Close())
+            {
+                mSearchTimer.Dispose();
+            }
 
             return true;
         }

@@ -234,10 +234,21 @@ namespace PelreMex.App.Controller.SocketLibrary
                 EndPoint remoteEP = (EndPoint)ipEP;
                 Socket handle = (Socket)ar.AsyncState;
 
-                int bytesRead = handle.EndReceiveFrom(ar, ref remoteEP);
+                int bytesRead = 0;
+                try
+                {
+                    bytesRead = handle.EndReceiveFrom(ar, ref remoteEP);
+                }
+                catch (SocketException se)
+                {
+                    // A datagram too long for the buffer, or a reset reported after a send, ends
+                    // only this receive: the error is kept and the next receive is queued below.
+                    this.ErrorCode = se.ErrorCode;
+                }
                 // Data is dropped without notice when there is no handler or no TargetForm, but
                 // the receive loop still continues.
-                if ((bytesRead > 0) && (this.mRecvNotifyHandler != null) && (this.mTargetForm != null))
+                RecvNotifyHandlerDelegate handler = this.mRecvNotifyHandler;
+                if ((bytesRead > 0) && (handler != null) && (this.mTargetForm != null))
                 {
                     AsyncUdpSocketEventArgs e = new AsyncUdpSocketEventArgs();
                     e.RecvData = new byte[bytesRead];
@@ -247,7 +258,7 @@ namespace PelreMex.App.Controller.SocketLibrary
                     e.RemoteEP = remoteEP;
                     // BeginInvoke does not wait for the handler to run, so the receive thread is
                     // not blocked by the UI thread.
-                    this.mTargetForm.Dispatcher.BeginInvoke(this.mRecvNotifyHandler, new object[] { this, e });
+                    this.mTargetForm.Dispatcher.BeginInvoke(handler, new object[] { this, e });
                 }
 
                 // A failure here, including ObjectDisposedException after close, is swallowed and

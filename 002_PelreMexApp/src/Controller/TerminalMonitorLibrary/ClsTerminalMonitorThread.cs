@@ -191,6 +191,9 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
                 mAckRecvTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 mActiveSendTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 mConnectTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                mAckRecvTimer.Dispose();
+                mActiveSendTimer.Dispose();
+                mConnectTimer.Dispose();
                 // Socketの解放
                 if (null != mSocket)
                 {

@@ -60,6 +60,7 @@ namespace PelreMex.App.Controller.ThreadLibrary
                     mail.Dispose();
                 }
             }
+            mReceiveEvent.Close();
         }
 
         /// <summary>

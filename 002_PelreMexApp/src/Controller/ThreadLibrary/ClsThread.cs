@@ -209,9 +209,9 @@ namespace PelreMex.App.Controller.ThreadLibrary
                 // Sets the stop flag, which the thread checks only between run() calls; a run()
                 // blocked waiting is not woken by this.
                 Interlocked.Increment(ref mTermFlg);
-                // A timeout of 0 or INFINITE (-1) does not wait and reports success straight after
-                // setting the flag.
-                if (timeout > 0)
+                // A timeout of 0 does not wait and reports success straight after setting the flag;
+                // INFINITE (-1) waits until the thread has ended.
+                if (timeout > 0 || timeout == INFINITE)
                 {
                     ret = mThread.Join(timeout);
                 }
@@ -253,9 +253,9 @@ namespace PelreMex.App.Controller.ThreadLibrary
 
             if (isRunning() == true)
             {
-                // With a timeout of 0 or INFINITE (-1) nothing is waited for and false is returned
-                // while the thread is still running.
-                if (timeout > 0)
+                // With a timeout of 0 nothing is waited for and false is returned while the thread
+                // is still running; INFINITE (-1) waits until it has ended.
+                if (timeout > 0 || timeout == INFINITE)
                 {
                     ret = mThread.Join(timeout);
                 }

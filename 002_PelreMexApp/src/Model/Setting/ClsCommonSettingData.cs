@@ -107,10 +107,12 @@ namespace PelreMex.App.Model.Setting
             System.Diagnostics.StackFrame s = new System.Diagnostics.StackFrame(1, true);
             filename = s.GetFileName();
             lineno = s.GetFileLineNumber();
-            // The file name taken from the stack frame is overwritten here, so the log always
-            // receives the declaring type name of this method rather than the caller's source
-            // file.
-            filename = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name;
+            // Without debug symbols the frame has no file name, and the declaring type name of
+            // this method stands in for it.
+            if (string.IsNullOrEmpty(filename))
+            {
+                filename = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name;
+            }
             e = message;
 
             return Controller.LogLibrary.ClsLogThread.GetInstance().WriteLogError(filename, lineno, lasterror, e);
@@ -372,8 +374,9 @@ namespace PelreMex.App.Model.Setting
             try
             {
                 //設定ファイル格納フォルダが存在しない場合は生成する
-                string parentDir = Path.Substring(0, Path.LastIndexOf('\\'));
-                if (System.IO.Directory.Exists(parentDir) == false)
+                // A bare file name has no folder to create; '/' separates folders as '\\' does.
+                string parentDir = Path.Substring(0, Math.Max(0, Path.LastIndexOfAny(new char[] { '\\', '/' })));
+                if (parentDir.Length > 0 && System.IO.Directory.Exists(parentDir) == false)
                 {
                     System.IO.Directory.CreateDirectory(parentDir);
                 }

@@ -310,8 +310,9 @@ namespace PelreMex.App.Model.Setting
             try
             {
                 //フォルダーが無ければ作成
-                string folderName = Path.Substring(0, Path.LastIndexOf('\\' ));
-                if (false == System.IO.Directory.Exists(folderName))
+                // A bare file name has no folder to create; '/' separates folders as '\\' does.
+                string folderName = Path.Substring(0, Math.Max(0, Path.LastIndexOfAny(new char[] { '\\', '/' })));
+                if (folderName.Length > 0 && false == System.IO.Directory.Exists(folderName))
                 {
                     System.IO.Directory.CreateDirectory(folderName);
                 }

@@ -636,8 +636,9 @@ namespace PelreMex.App.Model.Setting
             try
             {
                 //設定ファイル格納フォルダが存在しない場合は生成する
-                string parentDir = Path.Substring(0, Path.LastIndexOf('\\'));
-                if (System.IO.Directory.Exists(parentDir) == false)
+                // A bare file name has no folder to create; '/' separates folders as '\\' does.
+                string parentDir = Path.Substring(0, Math.Max(0, Path.LastIndexOfAny(new char[] { '\\', '/' })));
+                if (parentDir.Length > 0 && System.IO.Directory.Exists(parentDir) == false)
                 {
                     System.IO.Directory.CreateDirectory(parentDir);
                 }
