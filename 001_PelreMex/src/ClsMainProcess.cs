@@ -225,7 +225,7 @@ namespace PelreMex
                         ClsTerminalMonitorParameterConnectStatus connect = (ClsTerminalMonitorParameterConnectStatus)param.TerminalMonitorParameter;
                         // On disconnect, every enabled line of that equipment drops to
                         // None. Lines that were recording are stopped locally first, and
-                        // their retry is cleared because the far end can no longer answer.
+                        // every line's retry is cleared because the far end can no longer answer.
                         if (connect.ConnectStatus == ClsDefine.ConnectStatusEnum.eDisconnect)
                         {
                             for (int iEquipment = 0; iEquipment < Program.SystemSettingData.system.equipmentList.Count; iEquipment++)
@@ -243,8 +243,8 @@ namespace PelreMex
                                     if (Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status == Status.Recording)
                                     {
                                         Program.RecordingManager.stop(string.Format("{0}:{1}", Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id));
-                                        ClearRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
                                     }
+                                    ClearRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
                                     Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.None;
                                     result = true;
                                 }
@@ -420,10 +420,11 @@ namespace PelreMex
 
                                 // The line is stopped locally and a retry is armed, so the
                                 // recording request is sent again later and recording can resume.
+                                // It is no longer Ready, which the retry would skip.
                                 Program.RecordingManager.stop(recEndReq.StnNo);
                                 SetRetryRequestData(equipmentno, lineno);
 
-                                Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.Ready;
+                                Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.None;
                                 result = true;
                             }
                             if (bStation)

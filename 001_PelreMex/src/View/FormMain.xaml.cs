@@ -1415,7 +1415,7 @@ namespace PelreMex.View
                 // Valid sizes show free and total space in GB, rounded down to one decimal place,
                 // and a bar of used percent. For example, 53,687,091,200 bytes free of
                 // 107,374,182,400 gives "50.0" of "100.0" and a bar at 50.
-                if ((freesize != 1) &&
+                if ((freesize != -1) &&
                     (totalsize != -1))
                 {
                     this.lblStorageSpaceValue.Text = string.Format(Program.LanguageSettingData.Dialog_RecordingSelection_StorageSpaceValue, string.Format("{0:f1}", Math.Floor(freesize / (1024.0 * 1024.0 * 1024.0) * 10.0) / 10.0), string.Format("{0:f1}", Math.Floor(totalsize / (1024.0 * 1024.0 * 1024.0) * 10.0) / 10.0));

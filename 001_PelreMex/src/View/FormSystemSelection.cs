@@ -379,9 +379,11 @@ namespace PelreMex.View
                 return false;
             }
             // Names are matched with an ordinal-style CompareTo; an existing entry is removed
-            // before the new one is added, so names stay unique.
+            // once the new one is saved, just before it is added, so names stay unique and a
+            // failed save leaves the existing system listed.
             int i;
             MessageBoxResult result;
+            ClsSystemSettingData existing = null;
             for (i = 0; i < mSystemSettingDataList.Count; i++)
             {
                 if (mSystemSettingDataList[i].system.name.CompareTo(systemSettings.System.SystemName) == 0)
@@ -428,8 +430,8 @@ namespace PelreMex.View
                             }
                         }
                     }
-                    // 一旦リストから消す
-                    mSystemSettingDataList.Remove(mSystemSettingDataList[i]);
+                    // Taken out of the list only once the new data is saved.
+                    existing = mSystemSettingDataList[i];
                     break;
                 }
             }
@@ -476,6 +478,7 @@ namespace PelreMex.View
             }
             // The list is kept sorted by name after every add, which sets the order shown in both
             // lists.
+            mSystemSettingDataList.Remove(existing);
             mSystemSettingDataList.Add(systemSettingData);
             // 追加したらSortする
             mSystemSettingDataList.Sort(
@@ -514,12 +517,14 @@ namespace PelreMex.View
             // ファイルを削除する
             try
             {
-                // Each delete step ignores its own failure, so a missing file does not stop the
-                // rest; the folders are removed only if already empty.
+                // A missing file is no failure. A system file that cannot be deleted keeps the
+                // system listed and returns false; the later steps ignore their own failure, and
+                // the folders are removed only if already empty.
                 System.IO.File.Delete(ClsDefine.SettingDataRootPath() + "\\" + strSystemName + "\\" + ClsDefine.SYSTEM_SETTING_FILE);
             }
             catch (Exception)
             {
+                return bResult;
             }
             try
             {
@@ -543,7 +548,7 @@ namespace PelreMex.View
             {
             }
 
-            // The entry is removed from memory even when files on disk could not be deleted.
+            // The entry is removed from memory once its system file is gone.
             for (int i = 0; i < mSystemSettingDataList.Count; i++)
             {
                 if (mSystemSettingDataList[i].system.name.CompareTo(strSystemName) == 0)
@@ -553,7 +558,7 @@ namespace PelreMex.View
                 }
             }
 
-            // Always true, whatever the delete steps did.
+            // True once the system file is gone, whatever the later steps did.
             bResult = true;
             return bResult;
         }
