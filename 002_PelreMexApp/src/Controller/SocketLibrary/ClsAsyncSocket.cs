@@ -453,8 +453,8 @@ namespace PelreMex.App.Controller.SocketLibrary
                             }
                             catch (SocketException ex) when (ex.SocketErrorCode == SocketError.WouldBlock)
                             {
-                                sendsize = 0;
                                 System.Threading.Thread.Sleep(10);
+                                continue;
                             }
                             if (sendsize < buffer.Length)
                             {
