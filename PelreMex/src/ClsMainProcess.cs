@@ -488,7 +488,7 @@ namespace PelreMex
                     {
                         break;
                     }
-                    ClsAudioRenderProperty audiorenderproperty1 = new ClsAudioRenderProperty(
+                    ClsAudioRenderProperty audiorenderproperty = new ClsAudioRenderProperty(
                         recstartreq.StnNo,
                         Program.SystemSettingData.system.GetStationNumber(recstartreq.StnNo),
                         Program.SystemSettingData.system.equipmentList[iEquipment].network.ipAddress,
@@ -508,7 +508,7 @@ namespace PelreMex
                         Program.SystemSettingData.system.GetEquipmentName(recstartreq.Rx2No),
                         recstartreq.PagNo
                         );
-                    Program.RecordingManager.start(audiorenderproperty1);
+                    Program.RecordingManager.start(audiorenderproperty);
                     bRecord = true;
                     break;
                 }
@@ -669,7 +669,7 @@ namespace PelreMex
                 checkFreeSpace = Program.RecState.CheckFreeSpace();
             }
             bool result = false;
-            string cls_String = string.Empty;
+            string message = string.Empty;
 
             //システム系要求
             ClsProcessParameterSystemUpdateReq param = (ClsProcessParameterSystemUpdateReq)parameter;
@@ -682,7 +682,7 @@ namespace PelreMex
                         {
                             showDialog = true;
 
-                            cls_String = string.Format(Program.LanguageSettingData.Msg_SystemSelection_SaveErrorSystemSetting, Program.CommonSettingData.lastState.system.name);
+                            message = string.Format(Program.LanguageSettingData.Msg_SystemSelection_SaveErrorSystemSetting, Program.CommonSettingData.lastState.system.name);
                         }
                     }
                     break;
@@ -736,11 +736,11 @@ namespace PelreMex
                             showDialog = true;
                             if (param.EventKind == ClsProcessParameterSystemUpdateReq.EventKindEnum.eLoadSystem)
                             {
-                                cls_String = string.Format(Program.LanguageSettingData.Msg_SystemSelection_SystemSettingReadError, Program.CommonSettingData.lastState.system.name);
+                                message = string.Format(Program.LanguageSettingData.Msg_SystemSelection_SystemSettingReadError, Program.CommonSettingData.lastState.system.name);
                             }
                             else
                             {
-                                cls_String = Program.LanguageSettingData.Msg_RecordingSelection_SystemSettingReadError;
+                                message = Program.LanguageSettingData.Msg_RecordingSelection_SystemSettingReadError;
                             }
                         }
                         updateResult = true;
@@ -756,7 +756,7 @@ namespace PelreMex
                         {
                             showDialog = true;
 
-                            cls_String = Program.LanguageSettingData.Msg_SystemSelection_SaveErrorOptionSetting;
+                            message = Program.LanguageSettingData.Msg_SystemSelection_SaveErrorOptionSetting;
                         }
                         UpdateStorageSpaceValue();
                     }
@@ -980,7 +980,7 @@ namespace PelreMex
             }
             if (showDialog && (mTargetForm != null) && (mTargetForm != null))
             {
-                ((View.FormMain)mTargetForm).ShowMessageEvent(this, cls_String);
+                ((View.FormMain)mTargetForm).ShowMessageEvent(this, message);
             }
             return true;
         }

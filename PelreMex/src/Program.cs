@@ -182,19 +182,19 @@ namespace PelreMex
                 plog.LogLevel = (int)ClsLogThread.LogLevelEnum.Warning;
                 {
                     int level = 0;
-                    string[] musicPaths = Environment.GetCommandLineArgs();
+                    string[] commandLineArgs = Environment.GetCommandLineArgs();
 
                     // Index 0 is the executable path, so only real arguments are scanned. Each
                     // argument can only raise the level, never lower it: with "Debug2 Debug1" the
                     // level stays at Info_2, and unknown arguments map to Warning, which never
                     // lowers an already raised level.
-                    for (int index = 1; index < musicPaths.Length; index++)
+                    for (int index = 1; index < commandLineArgs.Length; index++)
                     {
-                        if (musicPaths[index].CompareTo("Debug1") == 0)
+                        if (commandLineArgs[index].CompareTo("Debug1") == 0)
                         { level = (int)ClsLogThread.LogLevelEnum.Info_1; }
-                        else if (musicPaths[index].CompareTo("Debug2") == 0)
+                        else if (commandLineArgs[index].CompareTo("Debug2") == 0)
                         { level = (int)ClsLogThread.LogLevelEnum.Info_2; }
-                        else if (musicPaths[index].CompareTo("Debug3") == 0)
+                        else if (commandLineArgs[index].CompareTo("Debug3") == 0)
                         { level = (int)ClsLogThread.LogLevelEnum.Info_3; }
                         else
                         { level = (int)ClsLogThread.LogLevelEnum.Warning; }

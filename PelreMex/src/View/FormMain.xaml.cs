@@ -419,7 +419,7 @@ namespace PelreMex.View
             {
                 this.UpdateSystemSetting();
             }
-            int count = 0;
+            int indexRow = 0;
             int recording = 0;
             int maximum = 0;
             bool recordEnable;
@@ -445,13 +445,13 @@ namespace PelreMex.View
                     }
                     for (int indexStation = 0; indexStation < Program.SystemSettingData.system.equipmentList[indexEquipment].stationList.Count; indexStation++)
                     {
-                        // The flat row index "count" relies on mEquipmentSelects having been built
+                        // The flat row index "indexRow" relies on mEquipmentSelects having been built
                         // by UpdateSystemSetting in the same equipment-then-station order. If the
                         // two loops ever differ in order or length, statuses land on the wrong
                         // rows or the index runs past the end.
-                        if (this.mEquipmentSelects[count].Status != Program.SystemSettingData.system.equipmentList[indexEquipment].stationList[indexStation].status)
+                        if (this.mEquipmentSelects[indexRow].Status != Program.SystemSettingData.system.equipmentList[indexEquipment].stationList[indexStation].status)
                         {
-                            this.mEquipmentSelects[count].Status = Program.SystemSettingData.system.equipmentList[indexEquipment].stationList[indexStation].status;
+                            this.mEquipmentSelects[indexRow].Status = Program.SystemSettingData.system.equipmentList[indexEquipment].stationList[indexStation].status;
                         }
                         bool bEnable = false;
                         // While recording is paused or the disk lacks free space, every Record
@@ -459,7 +459,7 @@ namespace PelreMex.View
                         if ((pause == false) &&
                             (free != false))
                         {
-                            if (mEquipmentSelects[count].Record)
+                            if (mEquipmentSelects[indexRow].Record)
                             {
                                 bEnable = true;
                             }
@@ -474,11 +474,11 @@ namespace PelreMex.View
                         }
                         // Assigns only on change, so rows whose state is the same raise no change
                         // notification and are not redrawn.
-                        if (bEnable != this.mEquipmentSelects[count].RecordEnable)
+                        if (bEnable != this.mEquipmentSelects[indexRow].RecordEnable)
                         {
-                            this.mEquipmentSelects[count].RecordEnable = bEnable;
+                            this.mEquipmentSelects[indexRow].RecordEnable = bEnable;
                         }
-                        count++;
+                        indexRow++;
                     }
                 }
             }
@@ -519,11 +519,11 @@ namespace PelreMex.View
             {
                 // Search results can arrive in several batches. Each batch is appended, and the
                 // count label shows the running total.
-                for (int count = 0; count < searchselectlist.Count; count++)
+                for (int index = 0; index < searchselectlist.Count; index++)
                 {
                     // Each row is stored as a new SearchSelect built from the incoming one, so
                     // later changes by the sender do not reach the grid.
-                    this.mSearchSelects.Add(new SearchSelect(searchselectlist[count]));
+                    this.mSearchSelects.Add(new SearchSelect(searchselectlist[index]));
                 }
                 this.lblResultsCount.Text = this.mSearchSelects.Count.ToString();
             }
@@ -778,9 +778,9 @@ namespace PelreMex.View
             Monitor.Enter(mSearchSelects);
             try
             {
-                for (int count = 0; count < this.mSearchSelects.Count; count++)
+                for (int index = 0; index < this.mSearchSelects.Count; index++)
                 {
-                    this.mSearchSelects[count].Export = true;
+                    this.mSearchSelects[index].Export = true;
                 }
             }
             finally
@@ -794,9 +794,9 @@ namespace PelreMex.View
             Monitor.Enter(mSearchSelects);
             try
             {
-                for (int count = 0; count < this.mSearchSelects.Count; count++)
+                for (int index = 0; index < this.mSearchSelects.Count; index++)
                 {
-                    this.mSearchSelects[count].Export = false;
+                    this.mSearchSelects[index].Export = false;
                 }
             }
             finally
@@ -831,23 +831,23 @@ namespace PelreMex.View
             Monitor.Enter(mSearchSelects);
             try
             {
-                for (int count = 0; count < this.mSearchSelects.Count; count++)
+                for (int index = 0; index < this.mSearchSelects.Count; index++)
                 {
                     // Only checked rows are exported, in grid order. Both called parties are sent.
-                    if (this.mSearchSelects[count].Export)
+                    if (this.mSearchSelects[index].Export)
                     {
                         ClsExportRequestData evExportRequestData = new ClsExportRequestData();
-                        evExportRequestData.StartDate = this.mSearchSelects[count].Starttime;
-                        evExportRequestData.Duration = this.mSearchSelects[count].Duration;
-                        evExportRequestData.Application = this.mSearchSelects[count].Application;
-                        evExportRequestData.Callingno = this.mSearchSelects[count].Callingno;
-                        evExportRequestData.Callingname = this.mSearchSelects[count].Callingname;
-                        evExportRequestData.Calledno = this.mSearchSelects[count].Called1no;
-                        evExportRequestData.Calledname = this.mSearchSelects[count].Called1name;
-                        evExportRequestData.Called2no = this.mSearchSelects[count].Called2no;
-                        evExportRequestData.Called2name = this.mSearchSelects[count].Called2name;
-                        evExportRequestData.Pagingno = this.mSearchSelects[count].Pagingno;
-                        evExportRequestData.Filename = this.mSearchSelects[count].Filename;
+                        evExportRequestData.StartDate = this.mSearchSelects[index].Starttime;
+                        evExportRequestData.Duration = this.mSearchSelects[index].Duration;
+                        evExportRequestData.Application = this.mSearchSelects[index].Application;
+                        evExportRequestData.Callingno = this.mSearchSelects[index].Callingno;
+                        evExportRequestData.Callingname = this.mSearchSelects[index].Callingname;
+                        evExportRequestData.Calledno = this.mSearchSelects[index].Called1no;
+                        evExportRequestData.Calledname = this.mSearchSelects[index].Called1name;
+                        evExportRequestData.Called2no = this.mSearchSelects[index].Called2no;
+                        evExportRequestData.Called2name = this.mSearchSelects[index].Called2name;
+                        evExportRequestData.Pagingno = this.mSearchSelects[index].Pagingno;
+                        evExportRequestData.Filename = this.mSearchSelects[index].Filename;
                         exportRequest.ExportRequestList.Add(evExportRequestData);
                     }
                 }
@@ -2324,9 +2324,9 @@ namespace PelreMex.View
             Monitor.Enter(mSearchSelects);
             try
             {
-                for (int count = 0; count < this.mSearchSelects.Count; count++)
+                for (int index = 0; index < this.mSearchSelects.Count; index++)
                 {
-                    if (this.mSearchSelects[count].Export)
+                    if (this.mSearchSelects[index].Export)
                     {
                         bResult = true;
                         break;

@@ -74,7 +74,7 @@ namespace PelreMex.View
 
         private void btnImportN8000_Click(object sender, RoutedEventArgs e)
         {
-            bool bExistD0003File = false;
+            bool bExistPI8File = false;
 
             // Import is refused when the configuration tool's data folder is missing, even though
             // the button may still be enabled.
@@ -87,7 +87,7 @@ namespace PelreMex.View
 
             // N8000設定ソフトからデータを持ってくる
             string[] strDirPaths = System.IO.Directory.GetDirectories(ClsDefine.N8000SettingSoftware());
-            string[] strPIs;
+            string[] strPathParts;
 
             string strPI8FilePath;
 
@@ -95,12 +95,12 @@ namespace PelreMex.View
             bool bAllWrite = false;
             for(int i=0;i<strDirPaths.Length;i++)
             {
-                strPIs = strDirPaths[i].Split(new char[] { '\\' });
+                strPathParts = strDirPaths[i].Split(new char[] { '\\' });
                 // PI8ファイルを開いてみる
-                strPI8FilePath = strDirPaths[i] + "\\" + strPIs[strPIs.Length - 1] + ".pi8";
+                strPI8FilePath = strDirPaths[i] + "\\" + strPathParts[strPathParts.Length - 1] + ".pi8";
 
-                bExistD0003File = System.IO.File.Exists(strPI8FilePath);
-                if (bExistD0003File)
+                bExistPI8File = System.IO.File.Exists(strPI8FilePath);
+                if (bExistPI8File)
                 {
                     // bAllWrite is shared across the loop so that choosing overwrite-all applies
                     // to every later file in this import.
@@ -261,18 +261,18 @@ namespace PelreMex.View
             bool bRead = false;
 
             string[] strDirPaths = System.IO.Directory.GetDirectories(ClsDefine.SettingDataRootPath());
-            string[] tPI8FilePaths;
+            string[] strPathParts;
             for (int i = 0; i < strDirPaths.Length; i++)
             {
                 systemSettingData = new ClsSystemSettingData();
                 // システム設定ファイルを開いてみる
-                tPI8FilePaths = strDirPaths[i].Split(new char[] { '\\' });
+                strPathParts = strDirPaths[i].Split(new char[] { '\\' });
 
                 bRead = systemSettingData.Load(strDirPaths[i] + "\\" + ClsDefine.SYSTEM_SETTING_FILE);
                 // A folder counts only when its settings file loads and the stored system name
                 // equals the folder name exactly, so a renamed folder or a name mismatch is
                 // skipped.
-                if ((bRead) && (systemSettingData.system.name.CompareTo(tPI8FilePaths[tPI8FilePaths.Length - 1]) == 0))
+                if ((bRead) && (systemSettingData.system.name.CompareTo(strPathParts[strPathParts.Length - 1]) == 0))
                 {
                     // リストに登録
                     mSystemSettingDataList.Add(systemSettingData);
