@@ -519,7 +519,7 @@ namespace PelreMex
             }
             if (!bRecord)
             {
-                Program.TerminalManager.sendRequest(new ClsTerminalMonitorParameterRecStartAck(recstartreq.EquipmentNo, recstartreq.StnNo, "NG", 0));
+                Program.TerminalManager.sendRequest(new ClsTerminalMonitorParameterRecStartAck(recstartreq.EquipmentNo, recstartreq.StnNo, ClsTerminalMonitorParameterRecStartAck.STATUS_NG, 0));
             }
 
             return true;
@@ -570,15 +570,15 @@ namespace PelreMex
                     switch (audioRenderResponse.ConnectStatus)
                     {
                         case ClsDefine.ConnectStatusEnum.eConnectWait:
-                            parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, "OK", audioRenderResponse.RecvPort);
+                            parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, ClsTerminalMonitorParameterRecStartAck.STATUS_OK, audioRenderResponse.RecvPort);
                             status = Status.Recording;
                             break;
                         case ClsDefine.ConnectStatusEnum.eConnecting:
-                            parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, "OK", audioRenderResponse.RecvPort);
+                            parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, ClsTerminalMonitorParameterRecStartAck.STATUS_OK, audioRenderResponse.RecvPort);
                             status = Status.Recording;
                             break;
                         default:
-                            parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, "NG", 0);
+                            parameterRecStartAck = new ClsTerminalMonitorParameterRecStartAck(equipmentno, audioRenderResponse.StnNo, ClsTerminalMonitorParameterRecStartAck.STATUS_NG, 0);
                             status = Status.FailingToRecord;
                             break;
                     }
@@ -978,7 +978,7 @@ namespace PelreMex
                 ((View.FormMain)mTargetForm).StatusUpdateEvent(this, updateResult);
 
             }
-            if (showDialog && (mTargetForm != null) && (mTargetForm != null))
+            if (showDialog && (mTargetForm != null))
             {
                 ((View.FormMain)mTargetForm).ShowMessageEvent(this, message);
             }
@@ -1182,15 +1182,13 @@ namespace PelreMex
         {
             //エクスポート開始
             ClsProcessParameterExportStartReq param = (ClsProcessParameterExportStartReq)parameter;
-            // exportRequest is never used. The request that is passed on is param.ExportRequest.
-            ClsExportFileRequest exportRequest = new ClsExportFileRequest();
             bool result = Program.ExportManager.start(param.ExportRequest);
             if (result)
             {
                 //エクスポート中コールバック(全体の進捗0%)
                 if (mTargetForm != null)
                 {
-                    ((View.FormMain)mTargetForm).ExportStateUpdateEvent(this, new ClsExportStatus(true, 0));
+                    ((View.FormMain)mTargetForm).ExportStateUpdateEvent(this, new ClsExportStatus(true, (int)ClsDefine.ExportErrorCodeEnum.eNone));
                 }
             }
             else
@@ -1198,7 +1196,7 @@ namespace PelreMex
                 //エクスポート終了コールバック(異常終了)
                 if (mTargetForm != null)
                 {
-                    ((View.FormMain)mTargetForm).ExportStateUpdateEvent(this, new ClsExportStatus(false, 1));
+                    ((View.FormMain)mTargetForm).ExportStateUpdateEvent(this, new ClsExportStatus(false, (int)ClsDefine.ExportErrorCodeEnum.eWaitError));
                 }
             }
             return true;
@@ -1213,7 +1211,7 @@ namespace PelreMex
             //エクスポート終了コールバック(停止)
             if (mTargetForm != null)
             {
-                ((View.FormMain)mTargetForm).ExportStateUpdateEvent(this, new ClsExportStatus(false, 0));
+                ((View.FormMain)mTargetForm).ExportStateUpdateEvent(this, new ClsExportStatus(false, (int)ClsDefine.ExportErrorCodeEnum.eNone));
             }
 
             return result;
@@ -1407,7 +1405,7 @@ namespace PelreMex
                 {
                     for (iRetryRequest = 0; iRetryRequest < mRetryRequestDataList.Count; iRetryRequest++)
                     {
-                        mRetryRequestDataList[iRetryRequest].RetryTimer.Change(-1, -1);
+                        mRetryRequestDataList[iRetryRequest].RetryTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                     }
                     mRetryRequestDataList.Clear();
                 }
@@ -1434,7 +1432,7 @@ namespace PelreMex
                         if (mRetryRequestDataList[iRetryRequest].EquipmentNo == equipmentno &&
                             mRetryRequestDataList[iRetryRequest].LineNo == lineno)
                         {
-                            mRetryRequestDataList[iRetryRequest].RetryTimer.Change(-1, -1);
+                            mRetryRequestDataList[iRetryRequest].RetryTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                             mRetryRequestDataList.Remove(mRetryRequestDataList[iRetryRequest]);
                             break;
                         }
@@ -1448,7 +1446,7 @@ namespace PelreMex
         /// <summary>
         /// Arms a one-shot retry for one line, replacing any retry already pending for it, so there
         /// is at most one entry per equipment and line pair. The old timer is disarmed with
-        /// Change(-1, -1) before it is removed so it cannot fire for a stale entry. If the list is
+        /// Timeout.Infinite before it is removed so it cannot fire for a stale entry. If the list is
         /// null (before open), nothing is armed.
         /// </summary>
         private bool SetRetryRequestData(int equipmentno, int lineno)
@@ -1464,7 +1462,7 @@ namespace PelreMex
                         if (mRetryRequestDataList[iRetryRequest].EquipmentNo == equipmentno &&
                             mRetryRequestDataList[iRetryRequest].LineNo == lineno)
                         {
-                            mRetryRequestDataList[iRetryRequest].RetryTimer.Change(-1, -1);
+                            mRetryRequestDataList[iRetryRequest].RetryTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
                             mRetryRequestDataList.Remove(mRetryRequestDataList[iRetryRequest]);
                             break;
                         }
@@ -1472,7 +1470,7 @@ namespace PelreMex
                     // The timer is created unarmed and gets a due time of RETRY_REQUEST_INTERVAL
                     // with period -1, so it fires once.
                     ClsRetryRequestData retryObj = new ClsRetryRequestData(new System.Threading.Timer(new System.Threading.TimerCallback(callbackTimeout)), equipmentno, lineno);
-                    retryObj.RetryTimer.Change(ClsDefine.RETRY_REQUEST_INTERVAL, -1);
+                    retryObj.RetryTimer.Change(ClsDefine.RETRY_REQUEST_INTERVAL, System.Threading.Timeout.Infinite);
                     mRetryRequestDataList.Add(retryObj);
                 }
             }
@@ -1636,7 +1634,7 @@ namespace PelreMex
         {
             // Throws NullReferenceException if start was never called. Only the storage timer is
             // disarmed here; retry timers are left as they are.
-            mTimerReportTimer.Change(-1, -1);
+            mTimerReportTimer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
             return true;
         }
 

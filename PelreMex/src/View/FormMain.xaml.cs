@@ -578,13 +578,13 @@ namespace PelreMex.View
             }
             else
             {
-                // Error code 2 shows the disk error message and 3 the disk full message. Other
-                // codes show nothing.
-                if (exportstatus.ErrCode == 2)
+                // eFileError shows the disk error message and eDiskFullError the disk full
+                // message. Other codes show nothing.
+                if (exportstatus.ErrCode == (int)ClsDefine.ExportErrorCodeEnum.eFileError)
                 {
                     MessageBox.Show(this, Program.LanguageSettingData.Msg_RecordingSelection_SearchExportFileDiskError, Program.LanguageSettingData.CommonText1_AppName, MessageBoxButton.OK, MessageBoxImage.Stop);
                 }
-                else if (exportstatus.ErrCode == 3)
+                else if (exportstatus.ErrCode == (int)ClsDefine.ExportErrorCodeEnum.eDiskFullError)
                 {
                     MessageBox.Show(this, Program.LanguageSettingData.Msg_RecordingSelection_SearchExportFileDiskFull, Program.LanguageSettingData.CommonText1_AppName, MessageBoxButton.OK, MessageBoxImage.Stop);
                 }
@@ -1932,7 +1932,7 @@ namespace PelreMex.View
                 {
                     // Opening the month box sets its value to 0, "blank", and selects the empty
                     // first item, so the day box stays locked until a month is chosen.
-                    this.mSearchFromMonthValue = 0;
+                    this.mSearchFromMonthValue = INVALID_VALUE_DATE_NONE;
                     this.cmbFromMonth.SelectedIndex = 0;
                 }
             }
@@ -1952,7 +1952,7 @@ namespace PelreMex.View
                 // the user already picked on each later refresh.
                 if (this.mSearchFromDayValue == INVALID_VALUE_DATE)
                 {
-                    this.mSearchFromDayValue = 0;
+                    this.mSearchFromDayValue = INVALID_VALUE_DATE_NONE;
                     this.UpdateDayComboBox(this.cmbFromDay, this.mSearchFromYearValue, this.mSearchFromMonthValue);
                 }
             }
@@ -2006,7 +2006,7 @@ namespace PelreMex.View
                 this.cmbToMonth.IsEnabled = true;
                 if (this.mSearchToMonthValue == INVALID_VALUE_DATE)
                 {
-                    this.mSearchToMonthValue = 0;
+                    this.mSearchToMonthValue = INVALID_VALUE_DATE_NONE;
                     this.cmbToMonth.SelectedIndex = 0;
                 }
             }
@@ -2022,7 +2022,7 @@ namespace PelreMex.View
                 this.cmbToDay.IsEnabled = true;
                 if (this.mSearchToDayValue == INVALID_VALUE_DATE)
                 {
-                    this.mSearchToDayValue = 0;
+                    this.mSearchToDayValue = INVALID_VALUE_DATE_NONE;
                     this.UpdateDayComboBox(this.cmbToDay, this.mSearchToYearValue, this.mSearchToMonthValue);
                 }
             }
@@ -2242,7 +2242,7 @@ namespace PelreMex.View
             // The station name is mapped to half-width characters through LCMAP_HALFWIDTH. The
             // half-width prolonged sound mark is then turned into '-' and the text upper-cased, so
             // that full-width, half-width and case variants compare as equal.
-            strValue = ClsMapStringExWrapper.MapString(this.txtStationname.Text.Trim(), ClsMapStringExWrapper.MapFlag.HalfWidth, 1024);
+            strValue = ClsMapStringExWrapper.MapString(this.txtStationname.Text.Trim(), ClsMapStringExWrapper.MapFlag.HalfWidth);
             if (!string.IsNullOrEmpty(strValue))
             {
                 searchcondition.Stationname = strValue.Replace('ｰ', '-').ToUpper();
