@@ -868,8 +868,7 @@ namespace PelreMex
                                     Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.None;
                                     result = true;
 
-                                    bool isretry = false;
-                                    isretry = IsRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
+                                    bool isretry = IsRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
 
                                     ClearRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
 
@@ -1679,8 +1678,7 @@ namespace PelreMex
                         if (ClsDefine.GetRecordingManagStatus(Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status))
                         {
                             Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].status = Status.None;
-                            bool isretry = false;
-                            isretry = IsRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
+                            bool isretry = IsRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
 
                             ClearRetryRequestData(Program.SystemSettingData.system.equipmentList[iEquipment].id, Program.SystemSettingData.system.equipmentList[iEquipment].stationList[iStation].id);
 

@@ -244,9 +244,7 @@ namespace PelreMex.View
             }
             else if (sender == this.menuExit)
             {
-                bool result = false;
-                result = CheckExit();
-                if (result)
+                if (CheckExit())
                 {
                     this.Close();
                 }

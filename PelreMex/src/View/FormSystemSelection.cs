@@ -455,8 +455,7 @@ namespace PelreMex.View
                 MessageBox.Show(this, string.Format(Program.LanguageSettingData.Msg_SystemSelection_SaveErrorSystemSetting, systemSettings.System.SystemName), Program.LanguageSettingData.CommonText1_AppName, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
-            bool bExistFile = false;
-            bExistFile = System.IO.File.Exists(ClsDefine.SettingDataRootPath() + "\\" + systemSettingData.system.name + "\\" + ClsDefine.OPTION_SETTING_FILE);
+            bool bExistFile = System.IO.File.Exists(ClsDefine.SettingDataRootPath() + "\\" + systemSettingData.system.name + "\\" + ClsDefine.OPTION_SETTING_FILE);
 
             // An existing option file is kept on overwrite; defaults are written only for a system
             // that has none.
