@@ -235,14 +235,14 @@ namespace PelreMex.App
 		{
 			// Example: 3725 with ":" gives "01:02:05" (3725 % 60 = 5, then 62 % 60 = 2, then 62 /
 			// 60 = 1). A first field over 99 simply grows wider.
-			int second = value;
-			int minutes = second % 60;
+			int remaining = value;
+			int seconds = remaining % 60;
 
-			second /= 60;
-			int hour = second % 60;
-			int days = second / 60;
+			remaining /= 60;
+			int minutes = remaining % 60;
+			int hours = remaining / 60;
 
-			return string.Format("{1:D2}{0}{2:D2}{0}{3:D2}", separate, days, hour, minutes);
+			return string.Format("{1:D2}{0}{2:D2}{0}{3:D2}", separate, hours, minutes, seconds);
 		}
 
 		/// <summary>
@@ -251,10 +251,7 @@ namespace PelreMex.App
 		/// <returns></returns>
 		public static string ApplicationRootPath()
 		{
-			string startupPath;
-
-			startupPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-			return startupPath;
+			return System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 		}
 
 		/// <summary>
@@ -412,7 +409,7 @@ namespace PelreMex.App
 			//ファイルシステム、リーダー設定
 			FileStream fs = null;
 			BinaryReader br = null;
-			byte[] data_read_data = new byte[1032];             //読み込みサイズ固定
+			byte[] readBuffer = new byte[1032];             //読み込みサイズ固定
 
 			string mark = String.Empty;
 			string tmp = strFileName;
@@ -428,8 +425,8 @@ namespace PelreMex.App
 				// there, so every offset below counts from that point and no field can lie past
 				// it.
 				fs.Seek(36, System.IO.SeekOrigin.Begin);
-				br.Read(data_read_data, 0, 1032);                       // データを読み込む
-				mark = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 4).ToString();
+				br.Read(readBuffer, 0, 1032);                       // データを読み込む
+				mark = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 4);
 				seek += 4;
 				seek += 4;
 				// Only the "n8kr" mark is accepted, and the 4 bytes after it are skipped. Any
@@ -439,7 +436,7 @@ namespace PelreMex.App
 					// This 16-byte field holds the date packed as yyyyMMddHHmmss. If it is shorter
 					// than 14 characters, Substring throws and the catch returns false. If
 					// TryParse fails, StartDate is left as DateTime.MinValue.
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 16).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 16).Replace("\0", "");
 					seek += 16;
 					DateTime datetime;
 					DateTime.TryParse(string.Format("{0}/{1}/{2} {3}:{4}:{5}",
@@ -451,7 +448,7 @@ namespace PelreMex.App
 															tmp.Substring(12, 2)), out datetime);
 					data.StartDate = datetime;
 
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 16).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 16).Replace("\0", "");
 					seek += 16;
 					int duration;
 					// Duration is packed as decimal HHMMSS, so "012345" gives 45 + 23*60 + 1*3600
@@ -462,39 +459,39 @@ namespace PelreMex.App
 					data.Duration += (duration % 100) * 60;
 					duration /= 100;
 					data.Duration += (duration % 100) * 60 * 60;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 32).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 32).Replace("\0", "");
 					seek += 32;
 					data.Application = GetModeKindEnum(tmp);
 					// This 16-byte gap and the ones skipped below are fields that are not read
 					// here.
 					seek += 16;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 8).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 8).Replace("\0", "");
 					seek += 8;
 
 					data.Callingno = tmp;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 8).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 8).Replace("\0", "");
 					seek += 8;
 
 					data.Callingname = tmp;
 					seek += 16;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 8).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 8).Replace("\0", "");
 					seek += 8;
 
 					data.Calledno = tmp;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 8).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 8).Replace("\0", "");
 					seek += 8;
 
 					data.Calledname = tmp;
 					seek += 16;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 8).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 8).Replace("\0", "");
 					seek += 8;
 
 					data.Called2no = tmp;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 8).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 8).Replace("\0", "");
 					seek += 8;
 
 					data.Called2name = tmp;
-					tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 16).ToString().Replace("\0", "");
+					tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 16).Replace("\0", "");
 					seek += 16;
 
 					int pgcnt;
@@ -503,9 +500,9 @@ namespace PelreMex.App
 
 					// The loop stops at the end of the buffer even if the stored count is larger,
 					// so a bad count cannot read past the 1032 bytes.
-					for (int i = 0; i < data.PagingnoCnt && seek < data_read_data.Length; i++)
+					for (int i = 0; i < data.PagingnoCnt && seek < readBuffer.Length; i++)
 					{
-						tmp = Encoding.GetEncoding("Shift_JIS").GetString(data_read_data, seek, 8).ToString().Replace("\0", "");
+						tmp = Encoding.GetEncoding("Shift_JIS").GetString(readBuffer, seek, 8).Replace("\0", "");
 						seek += 8;
 						// Empty slots are dropped, so Pagingno.Count can be less than PagingnoCnt.
 						if (string.IsNullOrEmpty(tmp) == false)

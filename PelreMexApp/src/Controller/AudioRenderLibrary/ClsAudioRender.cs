@@ -1,4 +1,5 @@
 using System;
+using PelreMex.App.Controller.ParameterLibrary;
 
 namespace PelreMex.App.Controller.AudioRenderLibrary
 {
@@ -25,7 +26,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// <summary>
         /// オーディオレンダープロパティ
         /// </summary>
-        public PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderProperty AudioRenderProperty
+        public ClsAudioRenderProperty AudioRenderProperty
         {
             // Returns null until start has created the receive thread, and again after stop has
             // released it.
@@ -107,11 +108,11 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// </summary>
         /// <param name="sender">イベントソース</param>
         /// <param name="e">イベントデータを格納しているオブジェクト</param>
-        private void AudioRenderConnectNotifyHandler(Object sender, PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameter e)
+        private void AudioRenderConnectNotifyHandler(Object sender, ClsAudioRenderParameter e)
         {
             // Only connection-status reports are forwarded; other parameter kinds arriving on this
             // handler are dropped.
-            if (e.Parameter == PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameter.ParameterKindEnum.eConnectStatus)
+            if (e.Parameter == ClsAudioRenderParameter.ParameterKindEnum.eConnectStatus)
             {
                 if (this.ConnectNotifyHandler != null)
                 {
@@ -125,20 +126,20 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// </summary>
         /// <param name="sender">イベントソース</param>
         /// <param name="e">イベントデータを格納しているオブジェクト</param>
-        private void AudioRenderReceiveNotifyHandler(Object sender, PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameter e)
+        private void AudioRenderReceiveNotifyHandler(Object sender, ClsAudioRenderParameter e)
         {
             // Stream reports that arrive before the file save thread exists or after stop has
             // cleared it are discarded.
             if (mFileSaveThread != null)
             {
-                if (e.Parameter == PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameter.ParameterKindEnum.eAudioRenderStreamReport)
+                if (e.Parameter == ClsAudioRenderParameter.ParameterKindEnum.eAudioRenderStreamReport)
                 {
                     try
                     {
                         // The cast assumes every eAudioRenderStreamReport is the stream-report
                         // subclass; a failed cast is swallowed by the catch below.
-                        PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameterAudioRenderStreamReport castreport =
-                            (PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameterAudioRenderStreamReport)e;
+                        ClsAudioRenderParameterAudioRenderStreamReport castreport =
+                            (ClsAudioRenderParameterAudioRenderStreamReport)e;
 
                         // ファイルオープン
                         if (castreport.FileCreate == true)
@@ -146,13 +147,13 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                             // The open request is queued ahead of the data request from the same
                             // report, so the first PCM block lands in the new file.
                             mFileSaveThread.request(
-                                new PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterFileSaveControlReq(
-                                    PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eOpenFile,
+                                new ClsFileSaveParameterFileSaveControlReq(
+                                    ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eOpenFile,
                                         this.RecordingDataFolderPath, mReceiveStreamThread.AudioRenderProperty));
                         }
                         // ファイルに保存要求：データ
-                        mFileSaveThread.request(new PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterFileSaveControlReq(
-                                PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eData,
+                        mFileSaveThread.request(new ClsFileSaveParameterFileSaveControlReq(
+                                ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eData,
                                 castreport.Duration, castreport.PCMData));
                     }
                     catch (Exception)
@@ -167,10 +168,10 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// </summary>
         /// <param name="sender">イベントソース</param>
         /// <param name="e">イベントデータを格納しているオブジェクト</param>
-        private void AudioRenderReceiveErrorNotifyHandler(Object sender, PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameter e)
+        private void AudioRenderReceiveErrorNotifyHandler(Object sender, ClsAudioRenderParameter e)
         {
             // Only receive-error reports are forwarded to the owner; any other kind is ignored.
-            if (e.Parameter == PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderParameter.ParameterKindEnum.eAudioRenderRecvErrorReport)
+            if (e.Parameter == ClsAudioRenderParameter.ParameterKindEnum.eAudioRenderRecvErrorReport)
             {
                 if (this.ReceiveErrorNotifyHandler != null)
                 {
@@ -184,23 +185,23 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// </summary>
         /// <param name="sender">イベントソース</param>
         /// <param name="e">イベントデータを格納しているオブジェクト</param>
-        private void FileSaveThread_StatusNotifyHandler(Object sender, PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameter e)
+        private void FileSaveThread_StatusNotifyHandler(Object sender, ClsFileSaveParameter e)
         {
             // Only status reports are examined; start and stop are absorbed here, and only errors
             // reach StatusNotifyHandler.
-            if (e.Parameter == PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameter.ParameterKindEnum.eStatusReport)
+            if (e.Parameter == ClsFileSaveParameter.ParameterKindEnum.eStatusReport)
             {
-                PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterStatusReport castparam = 
-                    (PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterStatusReport)e;
+                ClsFileSaveParameterStatusReport castparam = 
+                    (ClsFileSaveParameterStatusReport)e;
 
                 switch (castparam.Status)
                 {
-                    case PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterStatusReport.StatusEnum.eStart:
-                    case PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterStatusReport.StatusEnum.eStop:
+                    case ClsFileSaveParameterStatusReport.StatusEnum.eStart:
+                    case ClsFileSaveParameterStatusReport.StatusEnum.eStop:
                         // 処理なし
                         break;
 
-                    case PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterStatusReport.StatusEnum.eError:
+                    case ClsFileSaveParameterStatusReport.StatusEnum.eError:
 
                         if (this.StatusNotifyHandler != null)
                         {
@@ -222,7 +223,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// <param name="targetform">送信先フォーム</param>
         /// <param name="property">オーディオレンダープロパティ</param>
         /// <returns>true:正常処理</returns>
-        public bool start(System.Windows.Window targetform, PelreMex.App.Controller.ParameterLibrary.ClsAudioRenderProperty property)
+        public bool start(System.Windows.Window targetform, ClsAudioRenderProperty property)
         {
             // フォーム情報
             mTargetForm = targetform;
@@ -277,11 +278,9 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                 mReceiveStreamThread.stop();
 
                 // スレッド終了待ち
-                bool ret;
                 // Waits up to 1000 ms for the receive thread and aborts it if it has not finished,
                 // so stop cannot block indefinitely.
-                ret = mReceiveStreamThread.joinThread(1000);
-                if (ret == false)
+                if (mReceiveStreamThread.joinThread(1000) == false)
                 {
                     mReceiveStreamThread.abortThread();
                 }
@@ -298,8 +297,8 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             if (mFileSaveThread != null)
             {
                 // ファイルクローズ
-                mFileSaveThread.request(new PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterFileSaveControlReq(
-                    PelreMex.App.Controller.ParameterLibrary.ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eCloseFile));
+                mFileSaveThread.request(new ClsFileSaveParameterFileSaveControlReq(
+                    ClsFileSaveParameterFileSaveControlReq.ActionKindEnum.eCloseFile));
 
                 // スレッド終了
                 mFileSaveThread.stop();

@@ -159,7 +159,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             if (mSocket != null)
             {
                 mLastRecvTick = Environment.TickCount;
-                mTimer.Change(TIMEOUT_INTERVAL_VALUE, -1);
+                mTimer.Change(TIMEOUT_INTERVAL_VALUE, Timeout.Infinite);
             }
             return true;
         }
@@ -202,7 +202,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                 reportRecvError(0);
             }
 
-            mTimer.Change(TIMEOUT_INTERVAL_VALUE, -1);
+            mTimer.Change(TIMEOUT_INTERVAL_VALUE, Timeout.Infinite);
             return true;
         }
 

@@ -106,7 +106,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
         /// <summary>
         /// 録音DataFileName
         /// </summary>
-        private string mRecordingDataFileName = string.Empty;
+        private string mRecordingDataFilePath = string.Empty;
 
         // データ同期用
         private object mLock;
@@ -130,7 +130,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             this.mDurationBuffPos = 0;
             this.mRecordingDataFolderPath = string.Empty;
             this.mAudioRenderProperty = null;
-            this.mRecordingDataFileName = string.Empty;
+            this.mRecordingDataFilePath = string.Empty;
         }
 
 
@@ -312,9 +312,9 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                     this.mAudioRenderProperty = new ClsAudioRenderProperty(param.AudioRenderProperty);
 
 					//録音データファイルパスの生成
-					this.mRecordingDataFileName = ClsDefine.GetRecordingDataFilePath(this.mRecordingDataFolderPath, this.mAudioRenderProperty, this.mDuration, false);
+					this.mRecordingDataFilePath = ClsDefine.GetRecordingDataFilePath(this.mRecordingDataFolderPath, this.mAudioRenderProperty, this.mDuration, false);
 
-                    bool stat = this.OpenWaveFile(this.mRecordingDataFileName);
+                    bool stat = this.OpenWaveFile(this.mRecordingDataFilePath);
 
                     if (stat) {
                         // A header that cannot be written closes the file and ends as an error.
@@ -496,7 +496,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             this.mRecordingDataFolderPath = string.Empty;
             this.mAudioRenderProperty = null;
             this.mDuration = 0;
-            this.mRecordingDataFileName = string.Empty;
+            this.mRecordingDataFilePath = string.Empty;
 
             return (true);
         }
@@ -528,7 +528,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             this.mSizeBuffPos = buffpos;
             // This is a placeholder. It only becomes valid once WriteWaveData adds the data length
             // to mHeaderSize.
-            this.mBinaryWriter.Write((int)0);						    // File Size[byte](-8byte)
+            this.mBinaryWriter.Write(0);						    // File Size[byte](-8byte)
             buffpos += 4;                                           // Add offset 4byte
 
             // Offset8
@@ -588,15 +588,15 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
 
             int iIndex = 0;
 
-            byte[] datebuff;
+            byte[] databuff;
             string[] spstr;
 
             System.Text.Encoding encSjis = System.Text.Encoding.GetEncoding("Shift_JIS");
 
             //Offset44
             //Start date  (00h~0Fh) 
-            datebuff = encSjis.GetBytes(audiorenderproperty.StartDate.ToString("yyyyMMddHHmmss"));
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            databuff = encSjis.GetBytes(audiorenderproperty.StartDate.ToString("yyyyMMddHHmmss"));
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE * 2;
 
             // The duration always starts at 0 in a new file. WriteWaveData compares against this
@@ -606,13 +606,13 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             // seeks here directly.
             this.mDurationBuffPos = iIndex + buffpos;
             //Duration or Hold  (10h~1Fh)
-            datebuff = encSjis.GetBytes(ClsDefine.GetDurationString(this.mDuration, string.Empty));
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            databuff = encSjis.GetBytes(ClsDefine.GetDurationString(this.mDuration, string.Empty));
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE * 2;
 
             //Mode Str  (20h~3Fh)
-            datebuff = encSjis.GetBytes(ClsDefine.GetModeKindString(audiorenderproperty.Mode));
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            databuff = encSjis.GetBytes(ClsDefine.GetModeKindString(audiorenderproperty.Mode));
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE * 4;
 
             //TransMit
@@ -626,18 +626,18 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                 if (spstr.Length > 1)
                 {
                     //送信機IDと番組IDがある
-                    datebuff = encSjis.GetBytes(spstr[0]);//送信機ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[0]);//送信機ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE;
 
-                    datebuff = encSjis.GetBytes(spstr[1]);//番組ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[1]);//番組ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE;
                 }
                 else
                 {
-                    datebuff = encSjis.GetBytes(spstr[0]);//送信機ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[0]);//送信機ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE * 2;
                 }
 
@@ -652,19 +652,19 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             //送信機情報がNONEなら送信機IDを書く。
             if (audiorenderproperty.TxInfo.CompareTo("NONE") != 0)
             {
-                datebuff = encSjis.GetBytes(audiorenderproperty.TxInfo);//送信機情報
+                databuff = encSjis.GetBytes(audiorenderproperty.TxInfo);//送信機情報
             }
             else
             {
-                datebuff = encSjis.GetBytes(audiorenderproperty.TxNo);//送信機ID
+                databuff = encSjis.GetBytes(audiorenderproperty.TxNo);//送信機ID
             }
 
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE;
 
             //送信機名称
-            datebuff = encSjis.GetBytes(audiorenderproperty.TxName);
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            databuff = encSjis.GetBytes(audiorenderproperty.TxName);
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE;
 
 
@@ -676,18 +676,18 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                 if (spstr.Length > 1)
                 {
                     //受信機IDと番組IDがある
-                    datebuff = encSjis.GetBytes(spstr[0]);//受信機ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[0]);//受信機ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE;
 
-                    datebuff = encSjis.GetBytes(spstr[1]);//番組ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[1]);//番組ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE;
                 }
                 else
                 {
-                    datebuff = encSjis.GetBytes(spstr[0]);//受信機ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[0]);//受信機ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE * 2;
                 }
 
@@ -700,19 +700,19 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             //受信機情報がNONEなら受信機IDを書く。
             if (audiorenderproperty.RxInfo.CompareTo("NONE") != 0)
             {
-                datebuff = encSjis.GetBytes(audiorenderproperty.RxInfo);//受信機情報
+                databuff = encSjis.GetBytes(audiorenderproperty.RxInfo);//受信機情報
             }
             else
             {
-                datebuff = encSjis.GetBytes(audiorenderproperty.RxNo);//受信機ID
+                databuff = encSjis.GetBytes(audiorenderproperty.RxNo);//受信機ID
             }
 
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE;
 
             //受信機名称
-            datebuff = encSjis.GetBytes(audiorenderproperty.RxName);
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            databuff = encSjis.GetBytes(audiorenderproperty.RxName);
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE;
 
             //Receiver2
@@ -723,18 +723,18 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                 if (spstr.Length > 1)
                 {
                     //受信機IDと番組IDがある
-                    datebuff = encSjis.GetBytes(spstr[0]);//受信機ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[0]);//受信機ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE;
 
-                    datebuff = encSjis.GetBytes(spstr[1]);//番組ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[1]);//番組ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE;
                 }
                 else
                 {
-                    datebuff = encSjis.GetBytes(spstr[0]);//受信機ID
-                    Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                    databuff = encSjis.GetBytes(spstr[0]);//受信機ID
+                    Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                     iIndex += CHARSIZE * 2;
                 }
 
@@ -747,19 +747,19 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             //受信機情報がNONEなら受信機IDを書く。
             if (audiorenderproperty.Rx2Info.CompareTo("NONE") != 0)
             {
-                datebuff = encSjis.GetBytes(audiorenderproperty.Rx2Info);//受信機情報
+                databuff = encSjis.GetBytes(audiorenderproperty.Rx2Info);//受信機情報
             }
             else
             {
-                datebuff = encSjis.GetBytes(audiorenderproperty.Rx2No);//受信機ID
+                databuff = encSjis.GetBytes(audiorenderproperty.Rx2No);//受信機ID
             }
 
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE;
 
             //受信機名称
-            datebuff = encSjis.GetBytes(audiorenderproperty.Rx2Name);
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            databuff = encSjis.GetBytes(audiorenderproperty.Rx2Name);
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE;
 
             //呼出し情報
@@ -774,15 +774,15 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             }
 
             //宛先数を書く
-            datebuff = encSjis.GetBytes(pagingNum.ToString());
-            Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+            databuff = encSjis.GetBytes(pagingNum.ToString());
+            Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
             iIndex += CHARSIZE*2;//16BYTE
 
             //宛先は最大16宛先で400BYTE
             for (int num = 0; num < pagingNum && num < spstr.Length && iIndex < cnkbuff.Length; num++)
             {
-                datebuff = encSjis.GetBytes(spstr[num]);
-                Buffer.BlockCopy(datebuff, 0, cnkbuff, iIndex, datebuff.Length);
+                databuff = encSjis.GetBytes(spstr[num]);
+                Buffer.BlockCopy(databuff, 0, cnkbuff, iIndex, databuff.Length);
                 iIndex += CHARSIZE;
 
             }
@@ -804,7 +804,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
 
             // This is the absolute position of the data length field, offset 1072.
             this.mDataSizeBuffPos = buffpos;
-            this.mBinaryWriter.Write((int)0);			            // Entity data length
+            this.mBinaryWriter.Write(0);			            // Entity data length
             buffpos += 4;                                           // Add offset 4byte
 
             // For example, 1076 - 8 = 1068. RIFF size = data length + 1068, which is the file

@@ -286,7 +286,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
                 // The output sample uses the full 6-bit level, but the adaptive state below is
                 // updated from the 4-bit level only, matching encode_adpcm.
                 wd1 = oq6[ril6[ilr]] * risi6[ilr];
-                s.dlt[0] = multi(wd1, s.detl);;
+                s.dlt[0] = multi(wd1, s.detl);
                 sl = limit(recons(s.sl, s.dlt[0]), lim15);
                 il = (short)(il624[ilr] >> 2);
 
@@ -311,7 +311,7 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             {
                 wd1 = oq2[ril2[ilr]] * risi2[ilr];
 
-                s.dlt[0] = multi(wd1, s.detl);;
+                s.dlt[0] = multi(wd1, s.detl);
                 sl = limit(recons(s.sl, s.dlt[0]), lim15);
 
                 il = ilr;
@@ -512,11 +512,11 @@ namespace PelreMex.App.Controller.AudioRenderLibrary
             int tmpOdd = DEC_SECTION__qmfh[1] - DEC_SECTION__qmfh[0];
             // The difference and sum of the two decoded sub-bands go into separate delay lines;
             // each output sample is filtered from one of them.
-            st_main.st_qmf[0].qmf_rx_delayz_lo[0] = limit((int)tmpOdd, lim16);
+            st_main.st_qmf[0].qmf_rx_delayz_lo[0] = limit(tmpOdd, lim16);
 
             //	QMF FILTER for HIGH SUBBAND
             int tmpEven = DEC_SECTION__qmfh[1] + DEC_SECTION__qmfh[0];
-            st_main.st_qmf[0].qmf_rx_delayz_hi[0] = limit((int)tmpEven, lim16);
+            st_main.st_qmf[0].qmf_rx_delayz_hi[0] = limit(tmpEven, lim16);
 
 
 

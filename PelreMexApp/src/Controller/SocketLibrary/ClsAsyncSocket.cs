@@ -199,7 +199,7 @@ namespace PelreMex.App.Controller.SocketLibrary
                     {
                         // 10035 is WSAEWOULDBLOCK: the connect has started but is not finished
                         // yet.
-                        if (ex.ErrorCode == 10035)
+                        if (ex.ErrorCode == (int)SocketError.WouldBlock)
                         {
                             //リモートホストへの非同期接続処理中
                             int loopcount = this.ConnectTimeOut / DEF_CONNECTTIMEOUT_UNIT;
@@ -647,9 +647,9 @@ namespace PelreMex.App.Controller.SocketLibrary
                     mSpoolSize += receivelen;
 
                     //終端記号確認
-                    for (int spoolLength = 1; spoolLength < endBuffer.Length; spoolLength++)
+                    for (int i = 1; i < endBuffer.Length; i++)
                     {
-                        endBuffer[spoolLength - 1] = endBuffer[spoolLength];
+                        endBuffer[i - 1] = endBuffer[i];
                     }
                     // Window shift: for endCode "\r\n" the window holds the previous and current
                     // byte. Before two bytes have arrived, the initial zeros take part in the

@@ -32,7 +32,7 @@ namespace PelreMex.App.Controller.SocketLibrary
     /// </summary>
     class ClsAsyncUdpSocket : IDisposable
     {
-        #region Contant value
+        #region Constant value
         /// <summary>
         /// Datagrams longer than this are not received whole. MaxDataSize can be changed, but only
         /// before connect, which sizes the buffer from it.
@@ -230,8 +230,7 @@ namespace PelreMex.App.Controller.SocketLibrary
         {
             try
             {
-                IPEndPoint ipEP = new IPEndPoint(IPAddress.Any, 0);
-                EndPoint remoteEP = (EndPoint)ipEP;
+                EndPoint remoteEP = new IPEndPoint(IPAddress.Any, 0);
                 Socket handle = (Socket)ar.AsyncState;
 
                 int bytesRead = 0;
