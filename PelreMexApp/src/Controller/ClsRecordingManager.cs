@@ -177,7 +177,7 @@ namespace PelreMex.App.Controller
     /// <returns>true:エラーコードを返却しない</returns>
     public bool start(ClsAudioRenderProperty audiorenderproperty)
     {
-      var value = new ClsAudioRender();
+      var audiorender = new ClsAudioRender();
 
       lock (mAudioRenderList)
       {
@@ -186,17 +186,17 @@ namespace PelreMex.App.Controller
         StopAudioRender(audiorenderproperty.StnNo);
         // The recorder is added and started while the lock is held, so a concurrent stop or folder
         // change cannot miss it.
-        mAudioRenderList.Add(value);
+        mAudioRenderList.Add(audiorender);
 
         // The recorder takes the current folder here; later changes reach it through
         // setRecordingDataFolderPath.
-        value.RecordingDataFolderPath = mRecordingDataFolderPath;
-        value.ConnectNotifyHandler += AudioRenderConnectNotifyHandler;
-        value.ReceiveErrorNotifyHandler += AudioRenderReceiveErrorNotifyHandler;
-        value.StatusNotifyHandler += AudioRenderStatusNotifyHandler;
+        audiorender.RecordingDataFolderPath = mRecordingDataFolderPath;
+        audiorender.ConnectNotifyHandler += AudioRenderConnectNotifyHandler;
+        audiorender.ReceiveErrorNotifyHandler += AudioRenderReceiveErrorNotifyHandler;
+        audiorender.StatusNotifyHandler += AudioRenderStatusNotifyHandler;
         // A copy of the settings is passed so that later changes by the caller do not affect the
         // running recorder.
-        value.start(mTargetForm, new ClsAudioRenderProperty(audiorenderproperty));
+        audiorender.start(mTargetForm, new ClsAudioRenderProperty(audiorenderproperty));
       }
       return true;
     }

@@ -83,7 +83,7 @@ namespace PelreMex.App.Controller
         }
 
         /// <summary>
-        /// Returns false when any listed thread has left eInitial, so only one search runs at a
+        /// Returns false when any listed thread is not in eWaiting, so only one search runs at a
         /// time.
         /// </summary>
         public bool start(ClsSearchCondition searchcondition)

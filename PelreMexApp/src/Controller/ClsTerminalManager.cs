@@ -55,7 +55,7 @@ namespace PelreMex.App.Controller
                             {
                                 //スレッドのストップ処理
                                 object[] param = { "Thread stop(", terminalMonitorThread.ConnectInfo.IPAddress, ":", terminalMonitorThread.ConnectInfo.PortNo, ")" };
-                                writeLogProcess(MethodBase.GetCurrentMethod().Name, 2, LogLibrary.ClsLogThread.LogDivisionEnum.eDivisionInfomation, string.Concat(param));
+                                writeLogProcess(MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, string.Concat(param));
                                 terminalMonitorThread.stop();
                                 // Wait up to one second for the thread to finish, then abort it
                                 // rather than wait longer.
@@ -107,9 +107,9 @@ namespace PelreMex.App.Controller
             }
         }
 		
-		protected bool writeLogProcess( string name, int level, PelreMex.App.Controller.LogLibrary.ClsLogThread.LogDivisionEnum division, string message )
+		protected bool writeLogProcess( string name, int level, ClsLogThread.LogDivisionEnum division, string message )
         {
-            return PelreMex.App.Controller.LogLibrary.ClsLogThread.GetInstance().WriteLogProcess( level, GetType().Name + "." + name, division, message );
+            return ClsLogThread.GetInstance().WriteLogProcess( level, GetType().Name + "." + name, division, message );
         }
 
         /// <summary>

@@ -378,7 +378,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                 for (i = 0; i < mExportFileRequestList.Count; i++)
                 {
                     // Summing the sizes of every source file; a missing or unreadable file aborts
-                    // the start with eDirectoryError.
+                    // the start with eFileError.
                     FileInfo fileinfo = new FileInfo(mExportFileRequestList[i].Filename);
                     exportfilesize = exportfilesize + fileinfo.Length;
                 }
@@ -446,11 +446,11 @@ namespace PelreMex.App.Controller.ExportLibrary
             ProcessStatus = ProcessStatusEnum.eWaiting;
             mExportTimer.Change(-1, -1);
 
-            // An end report with code 0 is sent only if an export or confirm wait was in progress.
+            // An end report with eNone is sent only if an export or confirm wait was in progress.
             if (oldstatus != ProcessStatusEnum.eWaiting)
             {
                 // エクスポート終了の通知
-                sendExportEndReport(0);
+                sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eNone);
             }
 
             // Ends this thread's loop; the thread does not restart after an eStop mail.
@@ -521,7 +521,7 @@ namespace PelreMex.App.Controller.ExportLibrary
                     // 終了完了を通知
                     ProcessStatus = ProcessStatusEnum.eWaiting;
                     // Cancel leaves the timer disarmed, so no further files are copied.
-                    sendExportEndReport(0);
+                    sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eNone);
                     break;
 
                 default:
@@ -551,11 +551,11 @@ namespace PelreMex.App.Controller.ExportLibrary
                 return false;
             }
 
-            // An empty list ends immediately with an end report of code 0.
+            // An empty list ends immediately with an end report of eNone.
             if (mExportFileRequestList.Count == 0)
             {
                 ProcessStatus = ProcessStatusEnum.eWaiting;
-                sendExportEndReport(0);
+                sendExportEndReport((int)ClsDefine.ExportErrorCodeEnum.eNone);
                 return false;
             }
 
@@ -769,11 +769,11 @@ namespace PelreMex.App.Controller.ExportLibrary
         /// <summary>
         /// 上書き通知に対する、レスポンス処理
         /// </summary>
-        /// <param name="confirmewait">上書き選択</param>
+        /// <param name="confirmwait">上書き選択</param>
         /// <returns>true：正常処理</returns>
-        public bool requestConfirmWait(ClsExportConfirmWaitRequest confirmewait)
+        public bool requestConfirmWait(ClsExportConfirmWaitRequest confirmwait)
         {
-            sendMail(new ClsExportThreadMail(ClsExportThreadMail.MailIDEnum.eConfirmRequest, confirmewait));
+            sendMail(new ClsExportThreadMail(ClsExportThreadMail.MailIDEnum.eConfirmRequest, confirmwait));
 
             return true;
         }

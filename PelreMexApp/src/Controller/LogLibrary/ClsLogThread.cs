@@ -200,7 +200,7 @@ namespace PelreMex.App.Controller.LogLibrary
         /// One entry per log type, true until the first write of that type. It is used to run
         /// old-log deletion once after Open even when the date has not changed.
         /// </summary>
-        bool[] mDeleteFirestFlag;
+        bool[] mDeleteFirstFlag;
 
         /// <summary>
         /// 各ログ出力パス名
@@ -288,7 +288,7 @@ namespace PelreMex.App.Controller.LogLibrary
             mLogLevel = 0;
 
             //ログ最初のオープン判定用(Active時のデータ削除で利用)
-            mDeleteFirestFlag = null;
+            mDeleteFirstFlag = null;
 
         }
 
@@ -324,10 +324,10 @@ namespace PelreMex.App.Controller.LogLibrary
             }
 
             //ログ最初のオープン判定用
-            mDeleteFirestFlag = new bool[LOG_TYPE_MAX];
-            for (int i = 0; i < mDeleteFirestFlag.Length; i++)
+            mDeleteFirstFlag = new bool[LOG_TYPE_MAX];
+            for (int i = 0; i < mDeleteFirstFlag.Length; i++)
             {
-                mDeleteFirestFlag[i] = true;
+                mDeleteFirstFlag[i] = true;
             }
 
             //各ログ情報の初期化
@@ -400,7 +400,7 @@ namespace PelreMex.App.Controller.LogLibrary
                 FileInfo f2 = (FileInfo)data2; //二つ目のデータ
                 // Sorting is by name, ignoring case; with a fixed prefix and yyyyMMdd in the name
                 // this is date order. Serial suffixes compare as text, so "_10" sorts before "_2".
-                return StringComparer.OrdinalIgnoreCase.Compare(f1.Name.ToString(), f2.Name.ToString());
+                return StringComparer.OrdinalIgnoreCase.Compare(f1.Name, f2.Name);
             }
         }
         #endregion
@@ -493,10 +493,10 @@ namespace PelreMex.App.Controller.LogLibrary
                     fileName = GetFileName(obj.Type, obj.Date, mLogFile[(int)obj.Type].mSerialNo);
 
                     //AークティブモードでのEXEの最初のログ書き込み時にログ削除処理を行う。
-                    if (mDeleteFirestFlag[((int)obj.Type)] && SaveDay > 0)
+                    if (mDeleteFirstFlag[((int)obj.Type)] && SaveDay > 0)
                     {
                         deleteflg = true;
-                        mDeleteFirestFlag[((int)obj.Type)] = false;
+                        mDeleteFirstFlag[((int)obj.Type)] = false;
                     }
                 }
                 else
@@ -618,10 +618,10 @@ namespace PelreMex.App.Controller.LogLibrary
                     deleteflg = true;
                 }
                 // The first error written after start purges old logs too, as ReceiveWriteLog does.
-                if (mDeleteFirestFlag[((int)obj.Type)] && SaveDay > 0)
+                if (mDeleteFirstFlag[((int)obj.Type)] && SaveDay > 0)
                 {
                     deleteflg = true;
-                    mDeleteFirestFlag[((int)obj.Type)] = false;
+                    mDeleteFirstFlag[((int)obj.Type)] = false;
                 }
                 //書込み日付の変更(比較用)
                 mLogFile[(int)obj.Type].mWriteDate = obj.Date;

@@ -123,7 +123,7 @@ namespace PelreMex.App.Controller.SearchLibrary
                 case EventIdEnum.eSearchEndNotify:              // 検索終了通知
                     if (SearchEndNotifyHandler != null)
                     {
-                        writeLogProcess(MethodBase.GetCurrentMethod().Name, 2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Search End notification(" + objarray[0].ToString() + ")");
+                        writeLogProcess(MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Event:Search End notification(" + objarray[0].ToString() + ")");
                         SearchEndNotifyHandler(this, ClsSearchParameter.Copy(
                         (ClsSearchParameter)objarray[0]));
                     }
@@ -190,12 +190,12 @@ namespace PelreMex.App.Controller.SearchLibrary
             switch (mail.Id)
             {
                 case ClsSearchThreadMail.MailIDEnum.eStart: //受信:Start
-                    writeLogProcess(MethodBase.GetCurrentMethod().Name, 3, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id + ")");
+                    writeLogProcess(MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id + ")");
 
                     rc = receiveStart(mail);
                     break;
                 case ClsSearchThreadMail.MailIDEnum.eStop: //受信:Stop
-                    writeLogProcess(MethodBase.GetCurrentMethod().Name, 3, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id + ")");
+                    writeLogProcess(MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, "Mail receive(" + mail.Id + ")");
 
                     rc = receiveStop(mail);
                     break;
@@ -334,11 +334,11 @@ namespace PelreMex.App.Controller.SearchLibrary
                 ClsSearchResultData recinfo;
 
                 int fileindex = mFileReadIndex++;
-                string[] tmp = mFileNameList[fileindex].Split('\\');
-                if (tmp.Length > 0)
+                string[] patharray = mFileNameList[fileindex].Split('\\');
+                if (patharray.Length > 0)
                 {
                     //日時確認：
-                    ret = ClsDefine.GetRecordingDateFromFile(tmp[tmp.Length - 1], out recdate);
+                    ret = ClsDefine.GetRecordingDateFromFile(patharray[patharray.Length - 1], out recdate);
                     if (ret == true)
                     {
                         //FROM TO確認：フォルダ情報を使用しないで、ファイル情報から全てを計算する。
@@ -413,8 +413,8 @@ namespace PelreMex.App.Controller.SearchLibrary
                                         // 内線番号で検索
                                         int checkcount = 0;
                                         // Search terms are separated by single spaces. Repeated
-                                        // spaces yield empty terms, which in AND mode (Condition
-                                        // 0) an extension field must equal exactly.
+                                        // spaces yield empty terms, which in AND mode (Condition_AND)
+                                        // an extension field must equal exactly.
                                         string[] str = mSearchCondition.Stationno.Split(' ');
                                         bool[] find = new bool[str.Length];
                                         for (int loopCnt = 0; loopCnt < find.Length; loopCnt++)
@@ -465,10 +465,10 @@ namespace PelreMex.App.Controller.SearchLibrary
                                         }
                                         checkok3 = checkok;
 
-                                        // Condition 0 (AND) needs every term to match some field.
-                                        // Condition 1 (OR) needs any term in any field.
-                                        if ((mSearchCondition.Condition == 0 && checkcount == str.Length)
-                                        || (mSearchCondition.Condition == 1 && (checkok1 || checkok2 || checkok3)))
+                                        // Condition_AND needs every term to match some field.
+                                        // Condition_OR needs any term in any field.
+                                        if ((mSearchCondition.Condition == ClsSearchCondition.Condition_AND && checkcount == str.Length)
+                                        || (mSearchCondition.Condition == ClsSearchCondition.Condition_OR && (checkok1 || checkok2 || checkok3)))
                                         {
                                             //localチェック通過
                                             hitflg = true;
@@ -479,12 +479,12 @@ namespace PelreMex.App.Controller.SearchLibrary
                                         }
 
                                         //ローカルチェックOK：AND以外は検索条件を満たす
-                                        if (!hitflg && mSearchCondition.Condition == 0)
+                                        if (!hitflg && mSearchCondition.Condition == ClsSearchCondition.Condition_AND)
                                         {
                                             //localチェック通過しない
                                             continue;
                                         }
-                                        else if (hitflg && mSearchCondition.Condition == 1)
+                                        else if (hitflg && mSearchCondition.Condition == ClsSearchCondition.Condition_OR)
                                         {
                                             //localはチェック完了
                                             hitendflg = true;
@@ -540,8 +540,8 @@ namespace PelreMex.App.Controller.SearchLibrary
                                             }
                                         }
 
-                                        if ((mSearchCondition.Condition == 0 && checkcount == str.Length)
-                                        || (mSearchCondition.Condition == 1 && (checkok1 || checkok2 || checkok3)))
+                                        if ((mSearchCondition.Condition == ClsSearchCondition.Condition_AND && checkcount == str.Length)
+                                        || (mSearchCondition.Condition == ClsSearchCondition.Condition_OR && (checkok1 || checkok2 || checkok3)))
                                         {
                                             //localチェック通過
                                             hitflg = true;
@@ -552,12 +552,12 @@ namespace PelreMex.App.Controller.SearchLibrary
                                         }
 
                                         //ローカルチェックOK：AND以外は検索条件を満たす
-                                        if (!hitflg && mSearchCondition.Condition == 0)
+                                        if (!hitflg && mSearchCondition.Condition == ClsSearchCondition.Condition_AND)
                                         {
                                             //localチェック通過しない
                                             continue;
                                         }
-                                        else if (hitflg && mSearchCondition.Condition == 1)
+                                        else if (hitflg && mSearchCondition.Condition == ClsSearchCondition.Condition_OR)
                                         {
                                             //localはチェック完了
                                             hitendflg = true;
@@ -584,8 +584,8 @@ namespace PelreMex.App.Controller.SearchLibrary
                                             // AND stops at the first missing term, so checkok ends
                                             // false. OR stops at the first found term, so checkok
                                             // ends true.
-                                            if ((mSearchCondition.Condition == 0 && !checkok)
-                                            || (mSearchCondition.Condition == 1 && checkok == true))
+                                            if ((mSearchCondition.Condition == ClsSearchCondition.Condition_AND && !checkok)
+                                            || (mSearchCondition.Condition == ClsSearchCondition.Condition_OR && checkok == true))
                                             {
                                                 break;
                                             }
@@ -602,12 +602,12 @@ namespace PelreMex.App.Controller.SearchLibrary
                                         }
 
                                         //ローカルチェックOK：AND以外は検索条件を満たす
-                                        if (!hitflg && mSearchCondition.Condition == 0)
+                                        if (!hitflg && mSearchCondition.Condition == ClsSearchCondition.Condition_AND)
                                         {
                                             //localチェック通過しない
                                             continue;
                                         }
-                                        else if (hitflg && mSearchCondition.Condition == 1)
+                                        else if (hitflg && mSearchCondition.Condition == ClsSearchCondition.Condition_OR)
                                         {
                                             //localはチェック完了
                                             hitendflg = true;

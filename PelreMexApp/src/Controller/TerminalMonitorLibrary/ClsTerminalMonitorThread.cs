@@ -160,7 +160,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
                     {
                         // The payload is copied before handlers receive it, so a handler cannot
                         // change the object this thread created.
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Event:Connect status changed notification(" + objarray[0].ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Event:Connect status changed notification(" + objarray[0].ToString() + ")");
                         ConnectNotifyHandler(this, ClsTerminalMonitorParameter.Copy((ClsTerminalMonitorParameter)objarray[0]));
                     }
                     break;
@@ -168,7 +168,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
                 case EventIdEnum.eReceiveNotify:
                     if (ReceiveNotifyHandler != null)
                     {
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Event:Receive notification(" + objarray[0].ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Event:Receive notification(" + objarray[0].ToString() + ")");
                         ReceiveNotifyHandler(this, ClsTerminalMonitorParameter.Copy((ClsTerminalMonitorParameter)objarray[0]));
                     }
                     break;
@@ -230,7 +230,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
 
         #region メソッド
         /// <summary>初期状態にする</summary>
-        private bool InitailStatus(bool bSend)
+        private bool InitialStatus(bool bSend)
         {
             // eInitial and eDisconnectAckTimeout are kept; any other status becomes eDisconnect
             // directly, without raising a connect-change event.
@@ -292,19 +292,19 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             switch (mailid)
             {
                 case ClsTerminalMonitorThreadMail.MailIDEnum.eStart:
-                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 3, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
+                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
                     ret = receiveStart(mail);
                     break;
                 case ClsTerminalMonitorThreadMail.MailIDEnum.eStop:
-                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 3, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
+                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
                     ret = receiveStop(mail);
                     break;
                 case ClsTerminalMonitorThreadMail.MailIDEnum.eSendRequest:
-                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 3, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
+                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
                     ret = receiveSendRequest(mail);
                     break;
                 case ClsTerminalMonitorThreadMail.MailIDEnum.eTimeout:
-                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 3, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
+                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
                     ret = receiveTimeout(mail);
                     break;
                 default:
@@ -329,10 +329,10 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             mSocket.ConnectTimeOut = TimeoutConnectTimeOut;
 
             // 状態初期化
-            InitailStatus(false);
+            InitialStatus(false);
 
             // ソケット接続
-            writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, Name + ":Socket connect(" + ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ")");
+            writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, Name + ":Socket connect(" + ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ")");
             if (mSocket.connect(ConnectInfo.IPAddress, ConnectInfo.PortNo) == true)
             {
                 UpdateConnectStatus(ClsDefine.ConnectStatusEnum.eConnectWait);
@@ -341,7 +341,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             {
                 // 失敗
                 ret = false;
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 2, ClsLogThread.LogDivisionEnum.eDivisionError, Name + ":Socket connect failed(" + ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ")");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionError, Name + ":Socket connect failed(" + ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ")");
                 UpdateConnectStatus(ClsDefine.ConnectStatusEnum.eDisconnect);
             }
 
@@ -422,7 +422,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
                 // 要求が残っていたら（エラー）通知
                 if (null != param)
                 {
-                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Data receive timeout:" + param.Parameter);
+                    writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Data receive timeout:" + param.Parameter);
                     sendNotifyNg(param, TerminalMonitorResultEnum.eNG_Timeout);
 
                     ProcessStatus = ProcessStatusEnum.eNothing;
@@ -546,7 +546,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             // 自分から切る場合のみメッセージを出力
             if (ConnectStatus == ClsDefine.ConnectStatusEnum.eConnectWait || ConnectStatus == ClsDefine.ConnectStatusEnum.eConnecting)
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Socket Close");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Socket Close");
                 // 切る場合は ｱｸﾃｨﾌﾞ送信用ﾀｲﾏｰ停止
                 mAckRecvTimer.Change(Timeout.Infinite, Timeout.Infinite);
                 mActiveSendTimer.Change(Timeout.Infinite, Timeout.Infinite);
@@ -584,7 +584,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             }
 
             // 初期状態にする
-            InitailStatus(EndFlag ? false : true);
+            InitialStatus(EndFlag ? false : true);
 
             // 強制的な場合は再接続
             if (reconnect)
@@ -608,7 +608,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             // includes mail posted by timer callbacks.
             if (isRunning())
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 3, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Info_2, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Mail receive(" + mail.Id + ")");
                 ret = mMbx.send(mail);
             }
             return ret;
@@ -622,7 +622,6 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
         {
             ClsTerminalMonitorParameter data = null;
             int eventid = (int)EventIdEnum.eReceiveNotify;
-            data = null;
             switch (parameter.Parameter)
             {
                 case ClsTerminalMonitorParameter.ParameterKindEnum.eRemoteStartReq:
@@ -760,14 +759,14 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             // Commands are sent as Shift_JIS and terminated with CRLF, the same line end the
             // receiver splits on.
             byte[] sendcmd = System.Text.Encoding.GetEncoding("Shift_JIS").GetBytes(cmdstr);
-            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Manage Request", sendcmd.Length, sendcmd);
+            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Manage Request", sendcmd.Length, sendcmd);
             lock (mLockObj)
             {
                 if (null != mSocket)
                 {
                     if (!mSocket.send(sendcmd))
                     {
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Manage Request(" + mSocket.ErrorCode.ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Manage Request(" + mSocket.ErrorCode.ToString() + ")");
                         ret = false;
                     }
                 }
@@ -798,14 +797,14 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             ProcessStatus = ProcessStatusEnum.eAckWaiting;
             string cmdstr = string.Format("R_MNG_END{0}", CMD_CRLF);
             byte[] sendcmd = System.Text.Encoding.GetEncoding("Shift_JIS").GetBytes(cmdstr);
-            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Manage End", sendcmd.Length, sendcmd);
+            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Manage End", sendcmd.Length, sendcmd);
             lock (mLockObj)
             {
                 if (null != mSocket)
                 {
                     if (!mSocket.send(sendcmd))
                     {
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Manage End(" + mSocket.ErrorCode.ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Manage End(" + mSocket.ErrorCode.ToString() + ")");
                         ret = false;
                     }
                 }
@@ -815,9 +814,9 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             {
                 object[] obj = new object[1];
                 obj[0] = new ClsTerminalMonitorParameterRemoteEndResult(ConnectInfo.EquipmentNo, TerminalMonitorResultEnum.eOK);
-                // Event id 1 is eReceiveNotify. A one-way command is reported as OK as soon as the
-                // send succeeds, without waiting for any reply from the terminal.
-                fireEvent(1, obj);
+                // A one-way command is reported as OK as soon as the send succeeds, without
+                // waiting for any reply from the terminal.
+                fireEvent((int)EventIdEnum.eReceiveNotify, obj);
                 lock (mLockObj)
                 {
                     if (null != mSendReqQue && 0 < mSendReqQue.Count)
@@ -850,14 +849,14 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             ProcessStatus = ProcessStatusEnum.eAckWaiting;
             string cmdstr = string.Format("ACTIVE{0}", CMD_CRLF);
             byte[] sendcmd = System.Text.Encoding.GetEncoding("Shift_JIS").GetBytes(cmdstr);
-            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Active", sendcmd.Length, sendcmd);
+            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Active", sendcmd.Length, sendcmd);
             lock (mLockObj)
             {
                 if (null != mSocket)
                 {
                     if (!mSocket.send(sendcmd))
                     {
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Active(" + mSocket.ErrorCode.ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Active(" + mSocket.ErrorCode.ToString() + ")");
                         ret = false;
                     }
                 }
@@ -867,7 +866,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             {
                 object[] obj = new object[1];
                 obj[0] = new ClsTerminalMonitorParameterActiveResult(ConnectInfo.EquipmentNo, TerminalMonitorResultEnum.eOK, data.InThread);
-                fireEvent(1, obj);
+                fireEvent((int)EventIdEnum.eReceiveNotify, obj);
                 lock (mLockObj)
                 {
                     if (null != mSendReqQue && 0 < mSendReqQue.Count)
@@ -902,14 +901,14 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             string cmdstr = null;
             cmdstr = string.Format("R_REC_REQ StnNo={0} Paging={1}{2}", data.StnNo, data.Paging ? "ON" : "OFF", CMD_CRLF);
             byte[] sendcmd = System.Text.Encoding.GetEncoding("Shift_JIS").GetBytes(cmdstr);
-            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Rec Request", sendcmd.Length, sendcmd);
+            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Rec Request", sendcmd.Length, sendcmd);
             lock (mLockObj)
             {
                 if (null != mSocket)
                 {
                     if (!mSocket.send(sendcmd))
                     {
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Rec Request(" + mSocket.ErrorCode.ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Rec Request(" + mSocket.ErrorCode.ToString() + ")");
                         ret = false;
                     }
                 }
@@ -940,14 +939,14 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             string cmdstr = null;
             cmdstr = string.Format("R_REC_END StnNo={0}{1}", data.StnNo, CMD_CRLF);
             byte[] sendcmd = System.Text.Encoding.GetEncoding("Shift_JIS").GetBytes(cmdstr);
-            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Rec End", sendcmd.Length, sendcmd);
+            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Rec End", sendcmd.Length, sendcmd);
             lock (mLockObj)
             {
                 if (null != mSocket)
                 {
                     if (!mSocket.send(sendcmd))
                     {
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Rec End(" + mSocket.ErrorCode.ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Rec End(" + mSocket.ErrorCode.ToString() + ")");
                         ret = false;
                     }
                 }
@@ -957,7 +956,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             {
                 object[] obj = new object[1];
                 obj[0] = new ClsTerminalMonitorParameterRecEndResult(ConnectInfo.EquipmentNo, TerminalMonitorResultEnum.eOK);
-                fireEvent(1, obj);
+                fireEvent((int)EventIdEnum.eReceiveNotify, obj);
                 lock (mLockObj)
                 {
                     if (null != mSendReqQue && 0 < mSendReqQue.Count)
@@ -999,14 +998,14 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
                 cmdstr = string.Format("R_REC_CL_INFO StnNo={0}:{1}{2}", data.StnNo, data.Status, CMD_CRLF);
             }
             byte[] sendcmd = System.Text.Encoding.GetEncoding("Shift_JIS").GetBytes(cmdstr);
-            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Rec Start Ack", sendcmd.Length, sendcmd);
+            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Send Remote Rec Start Ack", sendcmd.Length, sendcmd);
             lock (mLockObj)
             {
                 if (null != mSocket)
                 {
                     if (!mSocket.send(sendcmd))
                     {
-                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Rec Start Ack(" + mSocket.ErrorCode.ToString() + ")");
+                        writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionError, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":SendData:Send failed Remote Rec Start Ack(" + mSocket.ErrorCode.ToString() + ")");
                         ret = false;
                     }
                 }
@@ -1016,7 +1015,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             {
                 object[] obj = new object[1];
                 obj[0] = new ClsTerminalMonitorParameterRecStartAckResult(ConnectInfo.EquipmentNo, TerminalMonitorResultEnum.eOK);
-                fireEvent(1, obj);
+                fireEvent((int)EventIdEnum.eReceiveNotify, obj);
                 lock (mLockObj)
                 {
                     if (null != mSendReqQue && 0 < mSendReqQue.Count)
@@ -1048,11 +1047,11 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             // ﾊﾞｯﾌｧの終端に終端文字が入っていればそこまでの文字列を生成
             if (data != null)
             {
-                buffer = System.Text.Encoding.GetEncoding("Shift_JIS").GetString(data).ToString();
+                buffer = System.Text.Encoding.GetEncoding("Shift_JIS").GetString(data);
             }
             // data.Length is read even when data is null, so this method expects spooling to
             // return a non-null array whenever it reports a positive count.
-            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Data", data.Length, data);
+            writeLogDeviceInterface(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Data", data.Length, data);
 
             #region "遠隔管理開始"への返信
             // Dispatch is by prefix at index 0 of the whole line. R_REC_ACK is tested before
@@ -1060,7 +1059,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             // the order only matters if a new command shares a prefix with an existing one.
             if (buffer.IndexOf(CMD_R_MNG_ACK) == 0)
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Manage Ack");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Manage Ack");
                 opret = analyzeCommandRemoteStartResult(buffer);
             }
             #endregion
@@ -1068,7 +1067,7 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             #region 受信モニタへの返信
             else if (buffer.IndexOf(CMD_R_REC_ACK) == 0)
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec Ack");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec Ack");
                 opret = analyzeCommandRecReqResult(buffer);
             }
             #endregion
@@ -1076,29 +1075,29 @@ namespace PelreMex.App.Controller.TerminalMonitorLibrary
             #region 受信モニタからの指令
             else if (buffer.IndexOf(CMD_R_REC_START) == 0)
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec Start");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec Start");
                 opret = analyzeCommandRecStartReq(buffer);
             }
             else if (buffer.IndexOf(CMD_R_REC_STOP) == 0)
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec Stop");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec Stop");
                 opret = analyzeCommandRecStopReq(buffer);
             }
             else if (buffer.IndexOf(CMD_ACTIVE) == 0)
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Active");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Active");
                 opret = true;
             }
             else if (buffer.IndexOf(CMD_R_REC_END) == 0)
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec End");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Remote Rec End");
                 opret = analyzeCommandRecEndReq(buffer);
             }
             #endregion
 
             else
             {
-                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, 1, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Unknown");
+                writeLogProcess(System.Reflection.MethodBase.GetCurrentMethod().Name, (int)ClsLogThread.LogLevelEnum.Warning, ClsLogThread.LogDivisionEnum.eDivisionInfomation, ConnectInfo.IPAddress.ToString() + ":" + ConnectInfo.PortNo.ToString() + ":Receive Unknown");
                 opret = true;
             }
             // 問題があればｿｹｯﾄをｸﾛｰｽﾞしてﾘｺﾈｸﾄ

@@ -191,8 +191,8 @@ namespace PelreMex.App.Controller.ThreadLibrary
         {
             if (Obj != null && Obj is IDisposable)
             {
-                IDisposable id = (IDisposable)Obj;
-                id.Dispose();
+                IDisposable dobj = (IDisposable)Obj;
+                dobj.Dispose();
             }
         }
 
