@@ -499,13 +499,13 @@ namespace PelreMex
                         recstartreq.Mode,
                         recstartreq.TxNo,
                         recstartreq.TxInfo,
-                        Program.SystemSettingData.system.GetEquipmentName(recstartreq.TxNo),
+                        Program.SystemSettingData.system.GetStationName(recstartreq.TxNo),
                         recstartreq.RxNo,
                         recstartreq.RxInfo,
-                        Program.SystemSettingData.system.GetEquipmentName(recstartreq.RxNo),
+                        Program.SystemSettingData.system.GetStationName(recstartreq.RxNo),
                         recstartreq.Rx2No,
                         recstartreq.Rx2Info,
-                        Program.SystemSettingData.system.GetEquipmentName(recstartreq.Rx2No),
+                        Program.SystemSettingData.system.GetStationName(recstartreq.Rx2No),
                         recstartreq.PagNo
                         );
                     Program.RecordingManager.start(audiorenderproperty);

@@ -52,8 +52,7 @@ namespace PelreMex.App.Model
                 {
                     string message =
                         string.Format(ERROR_READ, section, key, "int");
-                    FormatException e = new FormatException(message);
-                    throw e;
+                    throw new FormatException(message);
                 }
             }
         }
@@ -85,8 +84,7 @@ namespace PelreMex.App.Model
                 {
                     string message =
                         string.Format(ERROR_READ, section, key, "float");
-                    FormatException e = new FormatException(message);
-                    throw e;
+                    throw new FormatException(message);
                 }
             }
         }
@@ -120,8 +118,7 @@ namespace PelreMex.App.Model
                 }
                 string message =
                     string.Format(ERROR_READ, section, key, "bool");
-                FormatException e = new FormatException(message);
-                throw e;
+                throw new FormatException(message);
             }
         }
 

@@ -32,7 +32,7 @@ namespace PelreMex.App.Model.Convert
                     // equipment gets id 0.
                     int.TryParse(srcData.EquipmentList[i].EquipmentID , out nEqId);
                     equip.id   = nEqId;
-                    equip.type = srcData.EquipmentList[i].Type; ;
+                    equip.type = srcData.EquipmentList[i].Type;
                     equip.name = srcData.EquipmentList[i].Name ;
                     equip.network.ipAddress      = srcData.EquipmentList[i].IPAddress;
                     equip.network.subnetMask     = srcData.EquipmentList[i].SubnetMask;

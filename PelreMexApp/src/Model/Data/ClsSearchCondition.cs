@@ -84,12 +84,8 @@ namespace PelreMex.App.Model.Data
         /// </summary>
         public bool IsCheckStartTimeRange()
         {
-            bool bResult = false;
-
             // The non-short-circuit | on bools gives the same result as || here.
-            bResult = (FromEnable | ToEnable);
-
-            return bResult;
+            return (FromEnable | ToEnable);
         }
 
         /// <summary>
@@ -97,11 +93,7 @@ namespace PelreMex.App.Model.Data
         /// </summary>
         public bool IsCheckNoName()
         {
-            bool bResult = false;
-
-            bResult = (StationnoEnable | StationnameEnable | PagingnoEnable);
-
-            return bResult;
+            return (StationnoEnable | StationnameEnable | PagingnoEnable);
         }
     }
 }

@@ -52,7 +52,7 @@ namespace PelreMex.App.Model.PI8Reader
         {
             /// <summary>
             /// These numbers are the table keys in the file, so the order must not change: Paging
-            /// is 2, Station is 9 and CO is 14, and the parsers test those raw values.
+            /// is 2, Station is 9 and CO is 14, and the parsers compare table keys with them.
             /// </summary>
             SystemInfo = 1,             // システム設定
             Paging,                     // 放送情報
@@ -583,7 +583,7 @@ namespace PelreMex.App.Model.PI8Reader
             ch,
             ein_mode,
             operation_number,
-            blick_gr_no,
+            block_gr_no,
             input_signal_no,
             pag_id,
             bridge_eout,
@@ -816,7 +816,7 @@ namespace PelreMex.App.Model.PI8Reader
 
             // Each system parameter is written as table key 1, then a parameter key, then a 2-byte
             // size, then the data.
-            while (paramID == 1) // ひたすら1が来ている限り解析を続ける
+            while (paramID == (int)DBTable.SystemInfo) // ひたすら1が来ている限り解析を続ける
             {
                 // Param IDをみて、どのパラメータなのか判定
                 // Param IDの次はSize。可変長なのでSizeが1byteでは表現できないため2byte。
@@ -912,19 +912,19 @@ namespace PelreMex.App.Model.PI8Reader
             pi8MemoryStream.Position--; // 最初の1byteを飛ばしているので
             // Device records repeat table key 5 before every parameter. The loop ends at the first
             // byte that is not 5.
-            int paramID_Child = pi8MemoryStream.ReadByte();
+            int paramID = pi8MemoryStream.ReadByte();
 
             EquipmentInfo equipment = new EquipmentInfo();
 
-            while (paramID_Child == 5) // ひたすら5が来ている限り解析を続ける
+            while (paramID == (int)DBTable.Equipment) // ひたすら5が来ている限り解析を続ける
             {
                 // Param IDをみて、どのパラメータなのか判定
                 // Param IDの次はSize。可変長なのでSizeが1byteでは表現できないため2byte。
-                int paramID_Parent = pi8MemoryStream.ReadByte();
+                int paramID_Child = pi8MemoryStream.ReadByte();
                 int paramSize = this.Read_SizeOfParameterLength(pi8MemoryStream);
 
                 // パラメータIDが0だったら終わる
-                if (paramID_Parent == 0)
+                if (paramID_Child == 0)
                 {
                     // Leaves after the zero key has already been read along with its size bytes,
                     // and does not step back.
@@ -936,7 +936,7 @@ namespace PelreMex.App.Model.PI8Reader
                 pi8MemoryStream.Read(paramData, 0, paramSize);
 
                 // 各項目のパラメータをセットする
-                switch ((DBObj_Equipment)paramID_Parent)
+                switch ((DBObj_Equipment)paramID_Child)
                 {
                     // システム名はいらんと思うので、放置しておく
                     case DBObj_Equipment.system_name:
@@ -1003,14 +1003,14 @@ namespace PelreMex.App.Model.PI8Reader
                 }
 
                 // 次の親パラメータのIDを読む
-                paramID_Child = pi8MemoryStream.ReadByte();
+                paramID = pi8MemoryStream.ReadByte();
             }
 
 
-            // paramID_Child == 5 が消えたところでwhile文が終了した場合、
+            // paramID == 5 が消えたところでwhile文が終了した場合、
             // 親パラメータのIDも無駄に読んでしまているので、ポインタを戻す（byteの位置関係を戻す）
             // At the end of the file nothing was read (-1), so there is nothing to step back over.
-            if (paramID_Child != -1)
+            if (paramID != -1)
             {
                 pi8MemoryStream.Position--;
             }
@@ -1029,19 +1029,19 @@ namespace PelreMex.App.Model.PI8Reader
 
             pi8MemoryStream.Position--; // 最初の1byteを飛ばしているので
             // Station records repeat table key 9 before every parameter.
-            int paramID_Child = pi8MemoryStream.ReadByte();
+            int paramID = pi8MemoryStream.ReadByte();
 
             StationInfo station = new StationInfo();
 
-            while (paramID_Child == 9) // ひたすら9が来ている限り解析を続ける
+            while (paramID == (int)DBTable.Station) // ひたすら9が来ている限り解析を続ける
             {
                 // Param IDをみて、どのパラメータなのか判定
                 // Param IDの次はSize。可変長なのでSizeが1byteでは表現できないため2byte。
-                int paramID_parent = pi8MemoryStream.ReadByte();
+                int paramID_Child = pi8MemoryStream.ReadByte();
                 int paramSize = this.Read_SizeOfParameterLength(pi8MemoryStream);
 
                 // パラメータIDが0だったら終わる
-                if (paramID_parent == 0)
+                if (paramID_Child == 0)
                 {
                     // The stations read so far still go to their devices.
                     this.CombineEquipmentsAndStations();
@@ -1053,7 +1053,7 @@ namespace PelreMex.App.Model.PI8Reader
                 pi8MemoryStream.Read(paramData, 0, paramSize);
 
                 // 各項目のパラメータをセットする
-                switch ((DBObj_Station)paramID_parent)
+                switch ((DBObj_Station)paramID_Child)
                 {
                     // system_name はいらんでしょ
                     case DBObj_Station.system_name:
@@ -1114,13 +1114,13 @@ namespace PelreMex.App.Model.PI8Reader
                 }
 
                 // 次の親パラメータのIDを読む
-                paramID_Child = pi8MemoryStream.ReadByte();
+                paramID = pi8MemoryStream.ReadByte();
             }
 
-            // paramID_Child == 9 が消えたところでwhile文が終了した場合、
+            // paramID == 9 が消えたところでwhile文が終了した場合、
             // 親パラメータのIDも無駄に読んでしまているので、ポインタを戻す（byteの位置関係を戻す）
             // At the end of the file nothing was read (-1), so there is nothing to step back over.
-            if (paramID_Child != -1)
+            if (paramID != -1)
             {
                 pi8MemoryStream.Position--;
             }
@@ -1177,17 +1177,17 @@ namespace PelreMex.App.Model.PI8Reader
         private void SetPI8CoInfo(MemoryStream pi8MemoryStream)
         {
             pi8MemoryStream.Position--; // 最初の1byteを飛ばしているので
-            int paramID_child = pi8MemoryStream.ReadByte();
+            int paramID = pi8MemoryStream.ReadByte();
 
             CoInfo coInfo = new CoInfo();
             // 14 is the CO table key repeated before every parameter.
-            while (paramID_child == 14)
+            while (paramID == (int)DBTable.CO)
             {
-                int paramID_Parent = pi8MemoryStream.ReadByte();
+                int paramID_Child = pi8MemoryStream.ReadByte();
                 int paramSize = this.Read_SizeOfParameterLength(pi8MemoryStream);
 
                 // パラメータIDが0だったら終わる
-                if (paramID_Parent == 0)
+                if (paramID_Child == 0)
                 {
                     return;
                 }
@@ -1197,7 +1197,7 @@ namespace PelreMex.App.Model.PI8Reader
                 pi8MemoryStream.Read(paramData, 0, paramSize);
 
                 // 各項目のパラメータをセットする
-                switch ((DBObj_CO)paramID_Parent)
+                switch ((DBObj_CO)paramID_Child)
                 {
                     // システム名はいらんでしょ
                     case DBObj_CO.system_name:
@@ -1231,13 +1231,13 @@ namespace PelreMex.App.Model.PI8Reader
                 }
 
                 // 次の親パラメータのIDを読む
-                paramID_child = pi8MemoryStream.ReadByte();
+                paramID = pi8MemoryStream.ReadByte();
             }
 
-            // paramID_Child == 14 が消えたところでwhile文が終了した場合、
+            // paramID == 14 が消えたところでwhile文が終了した場合、
             // 親パラメータのIDも無駄に読んでしまているので、ポインタを戻す（byteの位置関係を戻す）
             // At the end of the file nothing was read (-1), so there is nothing to step back over.
-            if (paramID_child != -1)
+            if (paramID != -1)
             {
                 pi8MemoryStream.Position--;
             }
@@ -1290,8 +1290,8 @@ namespace PelreMex.App.Model.PI8Reader
                 // A zero size reads no data, so the stream is left at the next table key.
                 return;
             }
-            byte[] TEST = new byte[paramSize];
-            pi8MemoryStream.Read(TEST, 0, paramSize);
+            byte[] paramData = new byte[paramSize];
+            pi8MemoryStream.Read(paramData, 0, paramSize);
         }
     }
 }  // namespace

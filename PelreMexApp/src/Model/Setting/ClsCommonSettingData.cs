@@ -101,7 +101,6 @@ namespace PelreMex.App.Model.Setting
         {
             string filename;
             int lineno;
-            string e;
             // Frame 1 is the caller of this method, so the line number reported is where the error
             // was logged, not this line.
             System.Diagnostics.StackFrame s = new System.Diagnostics.StackFrame(1, true);
@@ -113,9 +112,8 @@ namespace PelreMex.App.Model.Setting
             {
                 filename = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Name;
             }
-            e = message;
 
-            return Controller.LogLibrary.ClsLogThread.GetInstance().WriteLogError(filename, lineno, lasterror, e);
+            return Controller.LogLibrary.ClsLogThread.GetInstance().WriteLogError(filename, lineno, lasterror, message);
         }
         #endregion
     }

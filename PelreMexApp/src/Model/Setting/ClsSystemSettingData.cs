@@ -483,10 +483,10 @@ namespace PelreMex.App.Model.Setting
         }
 
         /// <summary>
-        /// Despite its name, this looks up allStationsNameList by id and returns the first match's
-        /// name, or an empty string if there is none.
+        /// Looks up allStationsNameList by id and returns the first match's name, or an empty
+        /// string if there is none.
         /// </summary>
-        public string GetEquipmentName(string id)
+        public string GetStationName(string id)
         {
             string ret = string.Empty;
             if (allStationsNameList == null) { return ret; }
