@@ -103,7 +103,7 @@ namespace PelreMex.App
 		{
 			eSuccess = 0,
 			eNotFound = 1,
-			eWaitError = 2,
+			eWriteError = 2,
 		}
 
 		/// <summary>
@@ -837,7 +837,7 @@ namespace PelreMex.App
 			catch (System.Exception)
 			{
 				// write/deleteがロックで出来ない
-				return CheckDirectoryResultEnum.eWaitError;
+				return CheckDirectoryResultEnum.eWriteError;
 			}
 
 			return CheckDirectoryResultEnum.eSuccess;

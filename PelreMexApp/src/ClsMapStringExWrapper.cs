@@ -188,7 +188,7 @@ namespace PelreMex.App
       }
       // Only the first size characters are joined with an empty separator; the rest of the buffer
       // is unused padding.
-      return String.Join(LOCALE_NAME_INVARIANT, buffer.Take(size));
+      return String.Join(string.Empty, buffer.Take(size));
     }
   }
 }

@@ -103,7 +103,7 @@ namespace PelreMex.View
                     {
                         System.Windows.MessageBox.Show(this, Program.LanguageSettingData.Msg_RecordingOption_PathError, Program.LanguageSettingData.CommonText1_AppName, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
-                    else if (checkresult == ClsDefine.CheckDirectoryResultEnum.eWaitError)
+                    else if (checkresult == ClsDefine.CheckDirectoryResultEnum.eWriteError)
                     {
                         System.Windows.MessageBox.Show(this, Program.LanguageSettingData.Msg_RecordingOption_PathWriteError, Program.LanguageSettingData.CommonText1_AppName, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
